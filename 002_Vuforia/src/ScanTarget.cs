@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ScanTarget
+{
+	public string Name;
+    public bool IsScanned;
+}
