@@ -1,0 +1,139 @@
+// Stand-in for the engine's Application: scene loading at the end of the frame, paths from settings
+// (UNITY_PERSISTENT_DATA_PATH, UNITY_PLATFORM), OpenURL and Quit that print, and CaptureScreenshot.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0,
+        OSXPlayer = 1,
+        WindowsPlayer = 2,
+        WindowsEditor = 7,
+        IPhonePlayer = 8,
+        Android = 11,
+        LinuxPlayer = 13,
+        LinuxEditor = 16,
+        WebGLPlayer = 17
+    }
+
+    public enum NetworkReachability
+    {
+        NotReachable,
+        ReachableViaCarrierDataNetwork,
+        ReachableViaLocalAreaNetwork
+    }
+
+    public static class Application
+    {
+        private static string s_PersistentDataPath;
+
+        public static void LoadLevel(string name)
+        {
+            Scene.RequestLoad(name);
+        }
+
+        public static void LoadLevel(int index)
+        {
+            Scene.RequestLoad(index);
+        }
+
+        public static AsyncOperation LoadLevelAsync(string name)
+        {
+            return Scene.RequestLoad(name);
+        }
+
+        public static AsyncOperation LoadLevelAsync(int index)
+        {
+            return Scene.RequestLoad(index);
+        }
+
+        public static string loadedLevelName
+        {
+            get { return Scene.CurrentName; }
+        }
+
+        public static int loadedLevel
+        {
+            get { return Scene.CurrentIndex; }
+        }
+
+        public static bool isPlaying
+        {
+            get { return true; }
+        }
+
+        public static bool isEditor
+        {
+            get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.LinuxEditor; }
+        }
+
+        public static RuntimePlatform platform
+        {
+            get
+            {
+                string value = Environment.GetEnvironmentVariable("UNITY_PLATFORM");
+                RuntimePlatform p;
+                return !string.IsNullOrEmpty(value) && Enum.TryParse(value, true, out p) ? p : RuntimePlatform.Android;
+            }
+        }
+
+        public static NetworkReachability internetReachability
+        {
+            get { return Host.Online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
+        }
+
+        public static string persistentDataPath
+        {
+            get
+            {
+                if (s_PersistentDataPath == null)
+                {
+                    string value = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
+                    if (string.IsNullOrEmpty(value))
+                    {
+                        value = Path.Combine(Directory.GetCurrentDirectory(), "persistent");
+                    }
+                    s_PersistentDataPath = Path.GetFullPath(value);
+                    Directory.CreateDirectory(s_PersistentDataPath);
+                }
+                return s_PersistentDataPath;
+            }
+        }
+
+        public static string dataPath
+        {
+            get { return Path.Combine(Host.ProjectRoot, "002_Vuforia"); }
+        }
+
+        public static string streamingAssetsPath
+        {
+            get { return "file://" + Path.Combine(Host.ProjectRoot, "002_Vuforia", "StreamingAssets"); }
+        }
+
+        public static void OpenURL(string url)
+        {
+            Host.Print("OpenURL " + url);
+        }
+
+        public static void Quit()
+        {
+            Host.Print("Quit");
+            Host.QuitRequested = true;
+        }
+
+        // Writes a blank picture of the screen's size as a PNG under the persistent folder.
+        public static void CaptureScreenshot(string filename)
+        {
+            CaptureScreenshot(filename, 1);
+        }
+
+        public static void CaptureScreenshot(string filename, int superSize)
+        {
+            string path = Path.IsPathRooted(filename) ? filename : Path.Combine(persistentDataPath, filename);
+            Texture2D shot = new Texture2D(Screen.width, Screen.height);
+            File.WriteAllBytes(path, shot.EncodeToPNG());
+        }
+    }
+}

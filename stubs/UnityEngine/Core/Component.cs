@@ -1,0 +1,153 @@
+// Stand-in for the engine's Component and Behaviour: the link to the owning GameObject, component look-ups
+// and the enabled flag that gates lifecycle messages.
+using System;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        [NoCopy] internal GameObject m_GameObject;
+
+        public GameObject gameObject
+        {
+            get { return m_GameObject; }
+        }
+
+        public Transform transform
+        {
+            get { return m_GameObject != null ? m_GameObject.transform : null; }
+        }
+
+        public string tag
+        {
+            get { return m_GameObject != null ? m_GameObject.tag : "Untagged"; }
+            set { m_GameObject.tag = value; }
+        }
+
+        internal override string GetNameInternal()
+        {
+            return m_GameObject != null ? m_GameObject.name : base.GetNameInternal();
+        }
+
+        internal override void SetNameInternal(string value)
+        {
+            if (m_GameObject != null)
+            {
+                m_GameObject.name = value;
+            }
+            else
+            {
+                base.SetNameInternal(value);
+            }
+        }
+
+        public bool CompareTag(string tag)
+        {
+            return this.tag == tag;
+        }
+
+        public T GetComponent<T>()
+        {
+            return m_GameObject != null ? m_GameObject.GetComponent<T>() : default(T);
+        }
+
+        public Component GetComponent(Type type)
+        {
+            return m_GameObject != null ? m_GameObject.GetComponent(type) : null;
+        }
+
+        public Component GetComponent(string type)
+        {
+            return m_GameObject != null ? m_GameObject.GetComponent(type) : null;
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return m_GameObject != null ? m_GameObject.GetComponents<T>() : new T[0];
+        }
+
+        public Component[] GetComponents(Type type)
+        {
+            return m_GameObject != null ? m_GameObject.GetComponents(type) : new Component[0];
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return m_GameObject != null ? m_GameObject.GetComponentInChildren<T>() : default(T);
+        }
+
+        public Component GetComponentInChildren(Type type)
+        {
+            return m_GameObject != null ? m_GameObject.GetComponentInChildren(type) : null;
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            return GetComponentsInChildren<T>(false);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            return m_GameObject != null ? m_GameObject.GetComponentsInChildren<T>(includeInactive) : new T[0];
+        }
+
+        public Component[] GetComponentsInChildren(Type type)
+        {
+            return GetComponentsInChildren(type, false);
+        }
+
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+        {
+            return m_GameObject != null ? m_GameObject.GetComponentsInChildren(type, includeInactive) : new Component[0];
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            return m_GameObject != null ? m_GameObject.GetComponentInParent<T>() : default(T);
+        }
+
+        public void SendMessage(string methodName)
+        {
+            SendMessage(methodName, null);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            if (m_GameObject != null)
+            {
+                m_GameObject.SendMessage(methodName, value);
+            }
+        }
+    }
+
+    public class Behaviour : Component
+    {
+        private bool m_Enabled = true;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set
+            {
+                if (m_Enabled == value)
+                {
+                    return;
+                }
+                m_Enabled = value;
+                if (m_GameObject != null && m_GameObject.activeInHierarchy && !m_Destroyed && this is MonoBehaviour)
+                {
+                    MonoBehaviour mb = (MonoBehaviour)this;
+                    if (mb.m_Awoken)
+                    {
+                        Messages.Send(this, value ? "OnEnable" : "OnDisable");
+                    }
+                }
+            }
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; }
+        }
+    }
+}

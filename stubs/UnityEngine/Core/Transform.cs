@@ -1,0 +1,340 @@
+// Stand-in for the engine's Transform and RectTransform: the parent/child hierarchy and local/world
+// position, rotation and scale (no rendering; RectTransform only keeps its layout values).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Transform : Component, IEnumerable
+    {
+        [NoCopy] internal Transform m_Parent;
+        [NoCopy] internal readonly List<Transform> m_Children = new List<Transform>();
+        private Vector3 m_LocalPosition = Vector3.zero;
+        private Quaternion m_LocalRotation = Quaternion.identity;
+        private Vector3 m_LocalScale = Vector3.one;
+
+        // Moves the hierarchy links of the Transform this one replaces (RectTransform added later).
+        internal void TakeOver(Transform old)
+        {
+            m_Parent = old.m_Parent;
+            if (m_Parent != null)
+            {
+                m_Parent.m_Children[m_Parent.m_Children.IndexOf(old)] = this;
+            }
+            foreach (Transform child in old.m_Children)
+            {
+                child.m_Parent = this;
+                m_Children.Add(child);
+            }
+            old.m_Children.Clear();
+            m_LocalPosition = old.m_LocalPosition;
+            m_LocalRotation = old.m_LocalRotation;
+            m_LocalScale = old.m_LocalScale;
+        }
+
+        public Transform parent
+        {
+            get { return m_Parent; }
+            set { SetParent(value, true); }
+        }
+
+        public Transform root
+        {
+            get
+            {
+                Transform t = this;
+                while (t.m_Parent != null)
+                {
+                    t = t.m_Parent;
+                }
+                return t;
+            }
+        }
+
+        public void SetParent(Transform newParent)
+        {
+            SetParent(newParent, true);
+        }
+
+        public void SetParent(Transform newParent, bool worldPositionStays)
+        {
+            if (newParent == m_Parent)
+            {
+                return;
+            }
+            Vector3 pos = position;
+            Quaternion rot = rotation;
+            Vector3 scale = lossyScale;
+            bool wasActive = gameObject.activeInHierarchy;
+            if (m_Parent != null)
+            {
+                m_Parent.m_Children.Remove(this);
+            }
+            m_Parent = newParent;
+            if (newParent != null)
+            {
+                newParent.m_Children.Add(this);
+                if (!newParent.gameObject.m_InScene && gameObject.m_InScene)
+                {
+                    Scene.TakeOutOfScene(gameObject);
+                }
+            }
+            if (worldPositionStays)
+            {
+                position = pos;
+                rotation = rot;
+                Vector3 ps = newParent != null ? newParent.lossyScale : Vector3.one;
+                m_LocalScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+            }
+            bool nowActive = gameObject.activeInHierarchy;
+            if (wasActive != nowActive)
+            {
+                Scene.ActivationChanged(gameObject, nowActive);
+            }
+        }
+
+        private static float Div(float a, float b)
+        {
+            return b == 0f ? a : a / b;
+        }
+
+        public Vector3 localPosition
+        {
+            get { return m_LocalPosition; }
+            set { m_LocalPosition = value; }
+        }
+
+        public Quaternion localRotation
+        {
+            get { return m_LocalRotation; }
+            set { m_LocalRotation = value; }
+        }
+
+        public Vector3 localScale
+        {
+            get { return m_LocalScale; }
+            set { m_LocalScale = value; }
+        }
+
+        public Vector3 lossyScale
+        {
+            get
+            {
+                Vector3 ps = m_Parent != null ? m_Parent.lossyScale : Vector3.one;
+                return Vector3.Scale(ps, m_LocalScale);
+            }
+        }
+
+        public Vector3 position
+        {
+            get { return m_Parent != null ? m_Parent.TransformPoint(m_LocalPosition) : m_LocalPosition; }
+            set { m_LocalPosition = m_Parent != null ? m_Parent.InverseTransformPoint(value) : value; }
+        }
+
+        public Quaternion rotation
+        {
+            get { return m_Parent != null ? m_Parent.rotation * m_LocalRotation : m_LocalRotation; }
+            set { m_LocalRotation = m_Parent != null ? Quaternion.Inverse(m_Parent.rotation) * value : value; }
+        }
+
+        public Vector3 eulerAngles
+        {
+            get { return rotation.eulerAngles; }
+            set { rotation = Quaternion.Euler(value); }
+        }
+
+        public Vector3 localEulerAngles
+        {
+            get { return m_LocalRotation.eulerAngles; }
+            set { m_LocalRotation = Quaternion.Euler(value); }
+        }
+
+        public Vector3 up
+        {
+            get { return rotation * Vector3.up; }
+        }
+
+        public Vector3 forward
+        {
+            get { return rotation * Vector3.forward; }
+        }
+
+        public Vector3 right
+        {
+            get { return rotation * Vector3.right; }
+        }
+
+        public Vector3 TransformPoint(Vector3 point)
+        {
+            return position + rotation * Vector3.Scale(lossyScale, point);
+        }
+
+        public Vector3 InverseTransformPoint(Vector3 point)
+        {
+            Vector3 local = Quaternion.Inverse(rotation) * (point - position);
+            Vector3 s = lossyScale;
+            return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
+        }
+
+        public void LookAt(Transform target)
+        {
+            LookAt(target.position, Vector3.up);
+        }
+
+        public void LookAt(Vector3 worldPosition)
+        {
+            LookAt(worldPosition, Vector3.up);
+        }
+
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        {
+            Vector3 dir = worldPosition - position;
+            if (dir.sqrMagnitude > 0f)
+            {
+                rotation = Quaternion.LookRotation(dir, worldUp);
+            }
+        }
+
+        public void Rotate(Vector3 eulerAngles)
+        {
+            m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulerAngles);
+        }
+
+        public void Rotate(float x, float y, float z)
+        {
+            Rotate(new Vector3(x, y, z));
+        }
+
+        public void Translate(Vector3 translation)
+        {
+            position = position + rotation * translation;
+        }
+
+        public int childCount
+        {
+            get { return m_Children.Count; }
+        }
+
+        public Transform GetChild(int index)
+        {
+            return m_Children[index];
+        }
+
+        public Transform Find(string name)
+        {
+            Transform t = this;
+            foreach (string part in name.Split('/'))
+            {
+                Transform next = null;
+                foreach (Transform child in t.m_Children)
+                {
+                    if (child.name == part)
+                    {
+                        next = child;
+                        break;
+                    }
+                }
+                if (next == null)
+                {
+                    return null;
+                }
+                t = next;
+            }
+            return t;
+        }
+
+        public Transform FindChild(string name)
+        {
+            return Find(name);
+        }
+
+        public bool IsChildOf(Transform parent)
+        {
+            for (Transform t = this; t != null; t = t.m_Parent)
+            {
+                if (t == parent)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        public void DetachChildren()
+        {
+            foreach (Transform child in m_Children.ToArray())
+            {
+                child.SetParent(null);
+            }
+        }
+
+        public void SetAsLastSibling()
+        {
+            if (m_Parent != null)
+            {
+                m_Parent.m_Children.Remove(this);
+                m_Parent.m_Children.Add(this);
+            }
+        }
+
+        public void SetAsFirstSibling()
+        {
+            if (m_Parent != null)
+            {
+                m_Parent.m_Children.Remove(this);
+                m_Parent.m_Children.Insert(0, this);
+            }
+        }
+
+        public int GetSiblingIndex()
+        {
+            return m_Parent != null ? m_Parent.m_Children.IndexOf(this) : 0;
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return m_Children.ToArray().GetEnumerator();
+        }
+    }
+
+    public sealed class RectTransform : Transform
+    {
+        public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
+        public Vector2 anchoredPosition = Vector2.zero;
+        public Vector2 sizeDelta = new Vector2(100f, 100f);
+        public Vector2 pivot = new Vector2(0.5f, 0.5f);
+
+        public Vector2 offsetMin
+        {
+            get { return anchoredPosition - new Vector2(sizeDelta.x * pivot.x, sizeDelta.y * pivot.y); }
+            set
+            {
+                Vector2 max = offsetMax;
+                SetOffsets(value, max);
+            }
+        }
+
+        public Vector2 offsetMax
+        {
+            get { return anchoredPosition + new Vector2(sizeDelta.x * (1f - pivot.x), sizeDelta.y * (1f - pivot.y)); }
+            set
+            {
+                Vector2 min = offsetMin;
+                SetOffsets(min, value);
+            }
+        }
+
+        private void SetOffsets(Vector2 min, Vector2 max)
+        {
+            sizeDelta = max - min;
+            anchoredPosition = min + new Vector2(sizeDelta.x * pivot.x, sizeDelta.y * pivot.y);
+        }
+
+        public Rect rect
+        {
+            get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); }
+        }
+    }
+}

@@ -1,0 +1,228 @@
+// Stand-in for the engine's immediate-mode GUI styling: GUIStyle, GUIStyleState, GUISkin (named styles),
+// GUIContent, TextAnchor, FontStyle. Text sizes are estimated from the font size.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum TextAnchor
+    {
+        UpperLeft,
+        UpperCenter,
+        UpperRight,
+        MiddleLeft,
+        MiddleCenter,
+        MiddleRight,
+        LowerLeft,
+        LowerCenter,
+        LowerRight
+    }
+
+    public enum FontStyle
+    {
+        Normal,
+        Bold,
+        Italic,
+        BoldAndItalic
+    }
+
+    public class GUIStyleState
+    {
+        public Texture2D background { get; set; }
+
+        public Color textColor { get; set; }
+    }
+
+    public class GUIStyle
+    {
+        // The size used when fontSize is 0 (the font's own size).
+        private const int DefaultFontSize = 16;
+
+        public GUIStyle()
+        {
+            name = "";
+            normal = new GUIStyleState();
+            hover = new GUIStyleState();
+            active = new GUIStyleState();
+            normal.textColor = Color.black;
+        }
+
+        public GUIStyle(GUIStyle other) : this()
+        {
+            if (other == null)
+            {
+                return;
+            }
+            name = other.name;
+            fontSize = other.fontSize;
+            fontStyle = other.fontStyle;
+            font = other.font;
+            alignment = other.alignment;
+            wordWrap = other.wordWrap;
+            normal.background = other.normal.background;
+            normal.textColor = other.normal.textColor;
+            hover.background = other.hover.background;
+            hover.textColor = other.hover.textColor;
+            active.background = other.active.background;
+            active.textColor = other.active.textColor;
+        }
+
+        public static GUIStyle none
+        {
+            get { return new GUIStyle(); }
+        }
+
+        public string name { get; set; }
+
+        public GUIStyleState normal { get; set; }
+
+        public GUIStyleState hover { get; set; }
+
+        public GUIStyleState active { get; set; }
+
+        public int fontSize { get; set; }
+
+        public FontStyle fontStyle { get; set; }
+
+        public Font font { get; set; }
+
+        public TextAnchor alignment { get; set; }
+
+        public bool wordWrap { get; set; }
+
+        public float lineHeight
+        {
+            get { return (float)Math.Round(EffectiveFontSize * 1.15f); }
+        }
+
+        // Estimated size: half the font size per character of the longest line, one line height per line.
+        public Vector2 CalcSize(GUIContent content)
+        {
+            string text = content != null && content.text != null ? content.text : "";
+            string[] lines = text.Split('\n');
+            int longest = 0;
+            foreach (string line in lines)
+            {
+                longest = Math.Max(longest, line.Length);
+            }
+            return new Vector2(longest * EffectiveFontSize * 0.5f, lines.Length * lineHeight);
+        }
+
+        public override string ToString()
+        {
+            return "GUIStyle '" + name + "'";
+        }
+
+        private int EffectiveFontSize
+        {
+            get { return fontSize > 0 ? fontSize : DefaultFontSize; }
+        }
+    }
+
+    public class GUIContent
+    {
+        public GUIContent()
+        {
+            text = "";
+        }
+
+        public GUIContent(string text)
+        {
+            this.text = text;
+        }
+
+        public GUIContent(Texture image)
+        {
+            text = "";
+            this.image = image;
+        }
+
+        public GUIContent(string text, Texture image)
+        {
+            this.text = text;
+            this.image = image;
+        }
+
+        public string text { get; set; }
+
+        public Texture image { get; set; }
+
+        public string tooltip { get; set; }
+    }
+
+    public class GUISkin : Object
+    {
+        private GUIStyle[] m_CustomStyles = new GUIStyle[0];
+
+        public GUISkin()
+        {
+            box = NewStyle("box");
+            button = NewStyle("button");
+            label = NewStyle("label");
+            window = NewStyle("window");
+            textField = NewStyle("textfield");
+        }
+
+        public Font font { get; set; }
+
+        public GUIStyle box { get; set; }
+
+        public GUIStyle button { get; set; }
+
+        public GUIStyle label { get; set; }
+
+        public GUIStyle window { get; set; }
+
+        public GUIStyle textField { get; set; }
+
+        public GUIStyle[] customStyles
+        {
+            get { return m_CustomStyles; }
+            set { m_CustomStyles = value ?? new GUIStyle[0]; }
+        }
+
+        // The named style. A placeholder skin holds no styles of its own, so a missing name gets a new style
+        // with a blank background, kept in customStyles.
+        public GUIStyle GetStyle(string styleName)
+        {
+            GUIStyle found = FindStyle(styleName);
+            if (found == null)
+            {
+                found = NewStyle(styleName);
+                List<GUIStyle> styles = new List<GUIStyle>(m_CustomStyles);
+                styles.Add(found);
+                m_CustomStyles = styles.ToArray();
+            }
+            return found;
+        }
+
+        public GUIStyle FindStyle(string styleName)
+        {
+            foreach (GUIStyle style in new GUIStyle[] { box, button, label, window, textField })
+            {
+                if (style != null && string.Equals(style.name, styleName, StringComparison.OrdinalIgnoreCase))
+                {
+                    return style;
+                }
+            }
+            foreach (GUIStyle style in m_CustomStyles)
+            {
+                if (style != null && string.Equals(style.name, styleName, StringComparison.OrdinalIgnoreCase))
+                {
+                    return style;
+                }
+            }
+            return null;
+        }
+
+        private static GUIStyle NewStyle(string styleName)
+        {
+            GUIStyle style = new GUIStyle();
+            style.name = styleName;
+            style.normal.background = new Texture2D(1, 1);
+            style.normal.background.name = styleName;
+            style.normal.textColor = Color.white;
+            return style;
+        }
+    }
+}

@@ -1,0 +1,58 @@
+// Stand-in for the engine's UnityEngine.UI.Button: its onClick listeners run when the player clicks it
+// (Host.Click), while it is interactable.
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+}
+
+namespace UnityEngine.UI
+{
+    public class Button : MonoBehaviour
+    {
+        private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+        public Button()
+        {
+            interactable = true;
+        }
+
+        public bool interactable { get; set; }
+
+        public ButtonClickedEvent onClick
+        {
+            get { return m_OnClick; }
+            set { m_OnClick = value; }
+        }
+
+        public class ButtonClickedEvent
+        {
+            private readonly List<UnityAction> m_Listeners = new List<UnityAction>();
+
+            public void AddListener(UnityAction call)
+            {
+                m_Listeners.Add(call);
+            }
+
+            public void RemoveListener(UnityAction call)
+            {
+                m_Listeners.Remove(call);
+            }
+
+            public void RemoveAllListeners()
+            {
+                m_Listeners.Clear();
+            }
+
+            public void Invoke()
+            {
+                foreach (UnityAction call in m_Listeners.ToArray())
+                {
+                    call();
+                }
+            }
+        }
+    }
+}
