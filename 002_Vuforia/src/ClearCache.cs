@@ -1,5 +1,5 @@
 /*
- * Deletes every top-level file in the persistent data folder except those whose ToString equals
+ * Deletes every top-level file in the persistent data folder except those named
  * fbscreenshot.png or shader. It runs at start, whenever the app pauses and when the object is
  * destroyed; resuming does nothing.
  */
@@ -47,9 +47,9 @@ public class ClearCache : MonoBehaviour
 		
 		foreach (FileInfo f in info)
 		{
-			if (f.ToString () != "fbscreenshot.png" && f.ToString() != "shader")
+			if (f.Name != "fbscreenshot.png" && f.Name != "shader")
 			{
-				File.Delete (Application.persistentDataPath + "/" + f.ToString());
+				File.Delete (Application.persistentDataPath + "/" + f.Name);
 			}
 		}
 	}

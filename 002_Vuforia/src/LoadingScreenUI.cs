@@ -106,6 +106,12 @@ public class LoadingScreenUI : MonoBehaviour {
 		Application.LoadLevel("ver1");
 	}
 
+	// Use this for initialization
+	void Start ()
+	{
+		run();
+	}
+
 	// Update is called once per frame
 	void Update () 
 	{

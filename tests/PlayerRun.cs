@@ -1,0 +1,109 @@
+using System.Diagnostics;
+using System.Text;
+using Xunit;
+
+// Runs the example player as a user does: a child process with its own data folder, fed commands
+// on standard input, against the server stand-in that the tests start on a free port.
+public static class Repo
+{
+    public static readonly string Root = FindRoot();
+    static readonly string Config = new DirectoryInfo(AppContext.BaseDirectory).Parent.Name;
+
+    public static string Built(string project, string dll)
+    {
+        return Path.Combine(Root, project, "bin", Config, "net10.0", dll);
+    }
+
+    static string FindRoot()
+    {
+        DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!File.Exists(Path.Combine(dir.FullName, "Assembly-CSharp.csproj")))
+        {
+            dir = dir.Parent;
+        }
+        return dir.FullName;
+    }
+}
+
+public sealed class Server : IDisposable
+{
+    static readonly Lazy<Server> shared = new Lazy<Server>(() => new Server());
+    public static Server Shared { get { return shared.Value; } }
+
+    readonly Process process;
+    public readonly string Proxy;
+
+    Server()
+    {
+        var info = new ProcessStartInfo("dotnet", "\"" + Repo.Built("stubs/server", "server.dll") + "\" 0")
+        {
+            RedirectStandardOutput = true,
+            UseShellExecute = false,
+        };
+        process = Process.Start(info);
+        string line;
+        while ((line = process.StandardOutput.ReadLine()) != null && !line.StartsWith("listening on "))
+        {
+        }
+        Assert.NotNull(line);
+        Proxy = line.Substring("listening on ".Length);
+        AppDomain.CurrentDomain.ProcessExit += (s, e) => Dispose();
+    }
+
+    public void Dispose()
+    {
+        if (!process.HasExited)
+        {
+            process.Kill();
+        }
+    }
+}
+
+public sealed class PlayerRun
+{
+    public readonly string DataFolder = Directory.CreateTempSubdirectory("player-").FullName;
+    public string Platform = "Android";
+    public string Account;
+    public string Output { get; private set; }
+
+    /// <summary>Runs the player from the scene with the commands, one a line; returns its output.</summary>
+    public string Run(string scene, params string[] commands)
+    {
+        var info = new ProcessStartInfo("dotnet", "\"" + Repo.Built("player", "Player.dll") + "\" " + scene)
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            UseShellExecute = false,
+            WorkingDirectory = DataFolder,
+        };
+        info.Environment["UNITY_PERSISTENT_DATA_PATH"] = DataFolder;
+        info.Environment["UNITY_PLATFORM"] = Platform;
+        info.Environment["http_proxy"] = Server.Shared.Proxy;
+        if (Account != null)
+        {
+            info.Environment["FB_ACCOUNT"] = Path.Combine(Repo.Root, "stubs", "Facebook", Account);
+        }
+        using Process process = Process.Start(info);
+        var error = process.StandardError.ReadToEndAsync();
+        var output = process.StandardOutput.ReadToEndAsync();
+        process.StandardInput.Write(string.Join("\n", commands) + "\n");
+        process.StandardInput.Close();
+        Assert.True(process.WaitForExit(120000), "the player did not finish");
+        Output = output.Result + error.Result;
+        return Output;
+    }
+
+    public string File(string relative)
+    {
+        return Path.Combine(DataFolder, relative);
+    }
+
+    /// <summary>The output lines from the first one that contains the text on.</summary>
+    public string After(string text)
+    {
+        int at = Output.IndexOf(text, StringComparison.Ordinal);
+        Assert.True(at >= 0, "no line with '" + text + "' in:\n" + Output);
+        return Output.Substring(at);
+    }
+}
