@@ -14,7 +14,6 @@ public static class Program
     {
         Scenes.RegisterAll();
         Host.LoadFirstScene(args.Length > 0 ? args[0] : "0");
-        Host.RunFrames(1);
         string line;
         while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
         {

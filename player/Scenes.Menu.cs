@@ -47,7 +47,6 @@ public static partial class Scenes
         UIButton(canvas, "Guide", () => main.OpenScene("guide"));
         UIButton(canvas, "Contact Us", () => main.OpenScene("contact"));
         UIButton(canvas, "Troubleshoot", () => main.OpenScene("troubleshootscreen"));
-        UIButton(canvas, "Advertise", () => main.OpenScene("advertise"));
     }
 
     /// <summary>The first part's touch menu: GUITexture buttons placed down the screen.</summary>

@@ -99,6 +99,18 @@ public sealed class PlayerRun
         return Path.Combine(DataFolder, relative);
     }
 
+    /// <summary>Asserts that the output holds each text, in this order.</summary>
+    public void InOrder(params string[] texts)
+    {
+        int at = 0;
+        foreach (string text in texts)
+        {
+            int found = Output.IndexOf(text, at, StringComparison.Ordinal);
+            Assert.True(found >= 0, "no '" + text + "' in order in:\n" + Output);
+            at = found + text.Length;
+        }
+    }
+
     /// <summary>The output lines from the first one that contains the text on.</summary>
     public string After(string text)
     {
