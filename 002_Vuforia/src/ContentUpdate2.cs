@@ -72,6 +72,7 @@ public class ContentUpdate2 : MonoBehaviour {
 			}
 			ProcessSync();
 		} else {
+			mContentUpdateStatus = ContentUpdateState.DOWNLOADING_APP_VERSION;
 			StartCoroutine(mDLC_AppVersionTxt.IStartDownload());
 		}
 		

@@ -72,7 +72,7 @@ public class DownloadManager : MonoBehaviour {
 
 	private void callbackfunction()
 	{
-
+		Application.LoadLevel("main");
 	}
 
 	private IEnumerator StartDownloadJson()

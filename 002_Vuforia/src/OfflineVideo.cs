@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.IO;
 
 public class OfflineVideo {
 		
@@ -136,6 +137,9 @@ public class OfflineVideo {
 			Debug.Log (m_Downloader.error);
 		} else {
 			IsDownloaded = true;
+			string[] lines = m_URL.Split('/');
+			Directory.CreateDirectory(FileManager.VideoFolderPath);
+			File.WriteAllBytes(FileManager.AppendPathString(FileManager.VideoFolderPath, lines[lines.Length-1]), m_Downloader.bytes);
 
 			// Perform the action of downloaded callback
 			callback();

@@ -29,7 +29,7 @@ namespace UnityEngine.UI
 
         public class ButtonClickedEvent
         {
-            private readonly List<UnityAction> m_Listeners = new List<UnityAction>();
+            private List<UnityAction> m_Listeners = new List<UnityAction>();
 
             public void AddListener(UnityAction call)
             {
