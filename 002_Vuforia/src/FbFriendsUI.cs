@@ -150,8 +150,6 @@ public class FbFriendsUI : MonoBehaviour
 		try 
 		{
 			var dict = Facebook.MiniJSON.Json.Deserialize(downloader.text) as IDictionary;
-			var pagingDict = dict["paging"] as IDictionary;
-			var nextPageURL = pagingDict["next"].ToString();
 			
 			var dataDict = dict["data"] as IList;
 			
@@ -162,6 +160,8 @@ public class FbFriendsUI : MonoBehaviour
 					var friendDict = dataDict[i] as IDictionary;
 					AddNewFriend(friendDict["id"], friendDict["name"]);
 				}
+				var pagingDict = dict["paging"] as IDictionary;
+				var nextPageURL = pagingDict["next"].ToString();
 				CreateLoadMoreButton(nextPageURL);
 			}
 			else

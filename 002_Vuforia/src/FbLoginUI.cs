@@ -60,6 +60,7 @@ public class FbLoginUI : MonoBehaviour
 	void Start()
 	{
 		mainMenuGUISkin = Resources.Load("GUISkin/NewMainMenuGUISkin") as GUISkin;
+		toasttt = GameObject.Find("Toast").GetComponent(typeof(testingToast)) as testingToast;
 
 		mLoginToFB = LoginToFB.LOADING;
 		CallFBInit ();
