@@ -7,7 +7,6 @@ namespace Vuforia
     {
         public enum FocusMode
         {
-            FOCUS_MODE_NORMAL,
             FOCUS_MODE_TRIGGERAUTO,
             FOCUS_MODE_CONTINUOUSAUTO
         }

@@ -39,7 +39,6 @@ namespace Vuforia
         public enum Status
         {
             UNKNOWN,
-            UNDEFINED,
             NOT_FOUND,
             DETECTED,
             TRACKED,

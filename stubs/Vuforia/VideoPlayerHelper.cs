@@ -22,9 +22,7 @@ namespace Vuforia
 
         public enum MediaType
         {
-            ON_TEXTURE,
-            FULLSCREEN,
-            ON_TEXTURE_FULLSCREEN
+            ON_TEXTURE
         }
 
         private const float DefaultLength = 60f;
@@ -86,11 +84,6 @@ namespace Vuforia
             return mState;
         }
 
-        public float GetLength()
-        {
-            return IsLoaded() ? mLength : 0f;
-        }
-
         public float GetCurrentPosition()
         {
             Advance();
@@ -123,18 +116,6 @@ namespace Vuforia
             }
             mState = MediaState.PAUSED;
             Debug.Log("Video pause " + Path.GetFileName(mFile) + " at " + mPosition.ToString("0.00"));
-            return true;
-        }
-
-        public bool Stop()
-        {
-            if (!IsLoaded())
-            {
-                return false;
-            }
-            mState = MediaState.STOPPED;
-            mPosition = 0f;
-            Debug.Log("Video stop " + Path.GetFileName(mFile));
             return true;
         }
 

@@ -24,23 +24,7 @@ namespace UnityEngine
             return Answer<T>(methodName);
         }
 
-        public void CallStatic(string methodName, params object[] args)
-        {
-            Print(methodName, args);
-        }
-
-        public T CallStatic<T>(string methodName, params object[] args)
-        {
-            Print(methodName, args);
-            return Answer<T>(methodName);
-        }
-
         public T GetStatic<T>(string fieldName)
-        {
-            return Answer<T>(fieldName);
-        }
-
-        public T Get<T>(string fieldName)
         {
             return Answer<T>(fieldName);
         }

@@ -21,7 +21,6 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
     }
 
@@ -44,29 +43,9 @@ namespace UnityEngine
             return Scene.RequestLoad(name);
         }
 
-        public static AsyncOperation LoadLevelAsync(int index)
-        {
-            return Scene.RequestLoad(index);
-        }
-
         public static string loadedLevelName
         {
             get { return Scene.CurrentName; }
-        }
-
-        public static int loadedLevel
-        {
-            get { return Scene.CurrentIndex; }
-        }
-
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
-        public static bool isEditor
-        {
-            get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.LinuxEditor; }
         }
 
         public static RuntimePlatform platform

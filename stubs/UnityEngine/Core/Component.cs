@@ -18,12 +18,6 @@ namespace UnityEngine
             get { return m_GameObject != null ? m_GameObject.transform : null; }
         }
 
-        public string tag
-        {
-            get { return m_GameObject != null ? m_GameObject.tag : "Untagged"; }
-            set { m_GameObject.tag = value; }
-        }
-
         internal override string GetNameInternal()
         {
             return m_GameObject != null ? m_GameObject.name : base.GetNameInternal();
@@ -41,11 +35,6 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
-        }
-
         public T GetComponent<T>()
         {
             return m_GameObject != null ? m_GameObject.GetComponent<T>() : default(T);
@@ -56,29 +45,9 @@ namespace UnityEngine
             return m_GameObject != null ? m_GameObject.GetComponent(type) : null;
         }
 
-        public Component GetComponent(string type)
-        {
-            return m_GameObject != null ? m_GameObject.GetComponent(type) : null;
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return m_GameObject != null ? m_GameObject.GetComponents<T>() : new T[0];
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            return m_GameObject != null ? m_GameObject.GetComponents(type) : new Component[0];
-        }
-
         public T GetComponentInChildren<T>()
         {
             return m_GameObject != null ? m_GameObject.GetComponentInChildren<T>() : default(T);
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return m_GameObject != null ? m_GameObject.GetComponentInChildren(type) : null;
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -89,21 +58,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return m_GameObject != null ? m_GameObject.GetComponentsInChildren<T>(includeInactive) : new T[0];
-        }
-
-        public Component[] GetComponentsInChildren(Type type)
-        {
-            return GetComponentsInChildren(type, false);
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            return m_GameObject != null ? m_GameObject.GetComponentsInChildren(type, includeInactive) : new Component[0];
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return m_GameObject != null ? m_GameObject.GetComponentInParent<T>() : default(T);
         }
 
         public void SendMessage(string methodName)
@@ -143,11 +97,6 @@ namespace UnityEngine
                     }
                 }
             }
-        }
-
-        public bool isActiveAndEnabled
-        {
-            get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; }
         }
     }
 }

@@ -32,13 +32,6 @@ namespace UnityEngine
         {
             get { return m_Done; }
         }
-
-        public float progress
-        {
-            get { return m_Done ? 1f : 0f; }
-        }
-
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     public sealed class Coroutine : YieldInstruction

@@ -8,34 +8,9 @@ namespace UnityEngine
             Host.Print(message == null ? "Null" : message.ToString());
         }
 
-        public static void Log(object message, Object context)
-        {
-            Log(message);
-        }
-
-        public static void LogWarning(object message)
-        {
-            Log(message);
-        }
-
-        public static void LogWarning(object message, Object context)
-        {
-            Log(message);
-        }
-
         public static void LogError(object message)
         {
             Log(message);
-        }
-
-        public static void LogError(object message, Object context)
-        {
-            Log(message);
-        }
-
-        public static void LogException(System.Exception exception)
-        {
-            Host.PrintException(exception);
         }
     }
 }

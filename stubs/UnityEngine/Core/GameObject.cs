@@ -7,18 +7,14 @@ namespace UnityEngine
 {
     public enum PrimitiveType
     {
-        Sphere,
-        Capsule,
         Cylinder,
         Cube,
-        Plane,
-        Quad
+        Plane
     }
 
     public enum SendMessageOptions
     {
-        RequireReceiver,
-        DontRequireReceiver
+        RequireReceiver
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -46,14 +42,6 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, true)
         {
-        }
-
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
         }
 
         internal GameObject(string name, bool addTransform)
@@ -101,17 +89,6 @@ namespace UnityEngine
                 Transform p = m_Transform != null ? m_Transform.parent : null;
                 return p == null || p.gameObject.activeInHierarchy;
             }
-        }
-
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return m_Tag == tag;
         }
 
         public void SetActive(bool value)
@@ -173,12 +150,6 @@ namespace UnityEngine
             return c;
         }
 
-        public Component AddComponent(string className)
-        {
-            Type t = Messages.FindType(className);
-            return t != null ? AddComponent(t) : null;
-        }
-
         public T GetComponent<T>()
         {
             foreach (Component c in m_Components)
@@ -201,30 +172,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_Components)
-            {
-                if (!c.m_Destroyed && (c.GetType().Name == type || c.GetType().FullName == type))
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public T[] GetComponents<T>()
-        {
-            List<T> found = new List<T>();
-            Collect(found, false, false);
-            return found.ToArray();
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            return ToTypedArray(type, Gather(type, false, false));
         }
 
         public T GetComponentInChildren<T>()
@@ -251,30 +198,9 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public Component[] GetComponentsInChildren(Type type)
-        {
-            return GetComponentsInChildren(type, false);
-        }
-
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
             return ToTypedArray(type, Gather(type, true, includeInactive));
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = m_Transform; t != null; t = t.parent)
-            {
-                if (t.gameObject.activeInHierarchy)
-                {
-                    T c = t.gameObject.GetComponent<T>();
-                    if (c != null)
-                    {
-                        return c;
-                    }
-                }
-            }
-            return default(T);
         }
 
         private void Collect<T>(List<T> found, bool children, bool includeInactive)
@@ -316,11 +242,6 @@ namespace UnityEngine
                 result.SetValue(found[i], i);
             }
             return (Component[])result;
-        }
-
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
         }
 
         public void SendMessage(string methodName, object value)
@@ -382,11 +303,6 @@ namespace UnityEngine
         {
             GameObject[] all = FindGameObjectsWithTag(tag);
             return all.Length > 0 ? all[0] : null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)

@@ -49,11 +49,6 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; internal set; }
 
-        public static string CurrentScene
-        {
-            get { return Scene.CurrentName; }
-        }
-
         public static void Print(string line)
         {
             lock (s_OutputLock)

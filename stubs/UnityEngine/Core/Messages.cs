@@ -94,18 +94,5 @@ namespace UnityEngine
         {
             return name == "Start" || name == "Awake" || name == "OnLevelWasLoaded";
         }
-
-        internal static Type FindType(string name)
-        {
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                Type t = a.GetType(name);
-                if (t != null)
-                {
-                    return t;
-                }
-            }
-            return null;
-        }
     }
 }

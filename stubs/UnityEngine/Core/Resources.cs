@@ -114,9 +114,5 @@ namespace UnityEngine
             tex.LoadImage(File.ReadAllBytes(file));
             return tex;
         }
-
-        public static void UnloadUnusedAssets()
-        {
-        }
     }
 }

@@ -8,28 +8,16 @@ namespace UnityEngine
     {
         Unknown = 0,
         Portrait = 1,
-        PortraitUpsideDown = 2,
         LandscapeLeft = 3,
-        LandscapeRight = 4,
-        AutoRotation = 5,
-        Landscape = 3
+        LandscapeRight = 4
     }
 
     public enum DeviceOrientation
     {
         Unknown,
         Portrait,
-        PortraitUpsideDown,
         LandscapeLeft,
-        LandscapeRight,
-        FaceUp,
-        FaceDown
-    }
-
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
+        LandscapeRight
     }
 
     public static class Screen
@@ -83,7 +71,5 @@ namespace UnityEngine
         }
 
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-
-        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
     }
 }

@@ -1,5 +1,4 @@
 // Stand-in for the engine's Time: a fixed step of 0.02 s a frame; frames do not sleep.
-using System.Diagnostics;
 
 namespace UnityEngine
 {
@@ -10,16 +9,10 @@ namespace UnityEngine
         internal static int s_FramesDone;
         // Game-time comparisons allow this much so that 0.1 s after 0.02 s is due at 0.12 s.
         internal const float c_Epsilon = 0.0001f;
-        private static readonly Stopwatch s_Clock = Stopwatch.StartNew();
 
         public static float deltaTime
         {
             get { return c_DeltaTime * timeScale; }
-        }
-
-        public static float unscaledDeltaTime
-        {
-            get { return c_DeltaTime; }
         }
 
         public static float time
@@ -33,10 +26,5 @@ namespace UnityEngine
         }
 
         public static float timeScale { get; set; } = 1f;
-
-        public static float realtimeSinceStartup
-        {
-            get { return (float)s_Clock.Elapsed.TotalSeconds; }
-        }
     }
 }

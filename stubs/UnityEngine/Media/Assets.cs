@@ -1,4 +1,4 @@
-// Stand-in for the engine's asset types that only hold state here: Sprite, Material, Shader, Mesh,
+// Stand-in for the engine's asset types that only hold state here: Sprite, Material, Shader,
 // Font and AudioClip.
 using System.Collections.Generic;
 
@@ -12,21 +12,6 @@ namespace UnityEngine
 
         internal Sprite()
         {
-        }
-
-        public Texture2D texture
-        {
-            get { return m_Texture; }
-        }
-
-        public Rect rect
-        {
-            get { return m_Rect; }
-        }
-
-        public Vector2 pivot
-        {
-            get { return m_Pivot; }
         }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
@@ -76,14 +61,6 @@ namespace UnityEngine
             this.shader = shader;
         }
 
-        public Material(Material source) : this()
-        {
-            name = source.name;
-            shader = source.shader;
-            color = source.color;
-            mainTexture = source.mainTexture;
-        }
-
         public Shader shader { get; set; }
 
         public Color color { get; set; }
@@ -91,22 +68,10 @@ namespace UnityEngine
         public Texture mainTexture { get; set; }
     }
 
-    public class Mesh : Object
-    {
-        public Mesh()
-        {
-        }
-    }
-
     public class Font : Object
     {
         public Font()
         {
-        }
-
-        public Font(string name)
-        {
-            this.name = name;
         }
     }
 

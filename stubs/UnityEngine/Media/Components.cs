@@ -58,13 +58,6 @@ namespace UnityEngine
 
     public class MeshFilter : Component
     {
-        public Mesh mesh { get; set; }
-
-        public Mesh sharedMesh
-        {
-            get { return mesh; }
-            set { mesh = value; }
-        }
     }
 
     public class Collider : Component
@@ -88,30 +81,18 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        private bool m_Playing;
-
-        public AudioClip clip { get; set; }
-
-        public bool isPlaying
-        {
-            get { return m_Playing; }
-        }
-
         public void Play()
         {
-            m_Playing = true;
             Host.Print("AudioSource Play " + name);
         }
 
         public void Stop()
         {
-            m_Playing = false;
             Host.Print("AudioSource Stop " + name);
         }
 
         public void Pause()
         {
-            m_Playing = false;
             Host.Print("AudioSource Pause " + name);
         }
     }

@@ -7,7 +7,6 @@ namespace UnityEngine
     public enum ScaleMode
     {
         StretchToFill,
-        ScaleAndCrop,
         ScaleToFit
     }
 
@@ -41,8 +40,6 @@ namespace UnityEngine
 
         public static Color contentColor { get; set; }
 
-        public static int depth { get; set; }
-
         public static bool enabled { get; set; }
 
         public static GUISkin skin
@@ -70,11 +67,6 @@ namespace UnityEngine
         public static void Label(Rect position, string text, GUIStyle style)
         {
             Record("Label: " + text);
-        }
-
-        public static void Box(Rect position, string text)
-        {
-            Box(position, text, skin.box);
         }
 
         public static void Box(Rect position, string text, GUIStyle style)
@@ -107,19 +99,9 @@ namespace UnityEngine
             DrawTexture(position, image, ScaleMode.StretchToFill, true, 0f);
         }
 
-        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode)
-        {
-            DrawTexture(position, image, scaleMode, true, 0f);
-        }
-
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect)
         {
             Record("Texture: " + (image != null ? image.name : ""));
-        }
-
-        public static Rect Window(int id, Rect clientRect, WindowFunction func, string text)
-        {
-            return Window(id, clientRect, func, text, skin.window);
         }
 
         public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style)

@@ -1,31 +1,10 @@
 // Stand-in for the engine's immediate-mode GUI styling: GUIStyle, GUIStyleState, GUISkin (named styles),
-// GUIContent, TextAnchor, FontStyle. Text sizes are estimated from the font size.
+// GUIContent. Text sizes are estimated from the font size.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TextAnchor
-    {
-        UpperLeft,
-        UpperCenter,
-        UpperRight,
-        MiddleLeft,
-        MiddleCenter,
-        MiddleRight,
-        LowerLeft,
-        LowerCenter,
-        LowerRight
-    }
-
-    public enum FontStyle
-    {
-        Normal,
-        Bold,
-        Italic,
-        BoldAndItalic
-    }
-
     public class GUIStyleState
     {
         public Texture2D background { get; set; }
@@ -47,31 +26,6 @@ namespace UnityEngine
             normal.textColor = Color.black;
         }
 
-        public GUIStyle(GUIStyle other) : this()
-        {
-            if (other == null)
-            {
-                return;
-            }
-            name = other.name;
-            fontSize = other.fontSize;
-            fontStyle = other.fontStyle;
-            font = other.font;
-            alignment = other.alignment;
-            wordWrap = other.wordWrap;
-            normal.background = other.normal.background;
-            normal.textColor = other.normal.textColor;
-            hover.background = other.hover.background;
-            hover.textColor = other.hover.textColor;
-            active.background = other.active.background;
-            active.textColor = other.active.textColor;
-        }
-
-        public static GUIStyle none
-        {
-            get { return new GUIStyle(); }
-        }
-
         public string name { get; set; }
 
         public GUIStyleState normal { get; set; }
@@ -81,14 +35,6 @@ namespace UnityEngine
         public GUIStyleState active { get; set; }
 
         public int fontSize { get; set; }
-
-        public FontStyle fontStyle { get; set; }
-
-        public Font font { get; set; }
-
-        public TextAnchor alignment { get; set; }
-
-        public bool wordWrap { get; set; }
 
         public float lineHeight
         {
@@ -131,23 +77,7 @@ namespace UnityEngine
             this.text = text;
         }
 
-        public GUIContent(Texture image)
-        {
-            text = "";
-            this.image = image;
-        }
-
-        public GUIContent(string text, Texture image)
-        {
-            this.text = text;
-            this.image = image;
-        }
-
         public string text { get; set; }
-
-        public Texture image { get; set; }
-
-        public string tooltip { get; set; }
     }
 
     public class GUISkin : Object
@@ -163,8 +93,6 @@ namespace UnityEngine
             textField = NewStyle("textfield");
         }
 
-        public Font font { get; set; }
-
         public GUIStyle box { get; set; }
 
         public GUIStyle button { get; set; }
@@ -174,12 +102,6 @@ namespace UnityEngine
         public GUIStyle window { get; set; }
 
         public GUIStyle textField { get; set; }
-
-        public GUIStyle[] customStyles
-        {
-            get { return m_CustomStyles; }
-            set { m_CustomStyles = value ?? new GUIStyle[0]; }
-        }
 
         // The named style. A placeholder skin holds no styles of its own, so a missing name gets a new style
         // with a blank background, kept in customStyles.

@@ -19,14 +19,6 @@ namespace UnityEngine
             this.height = height;
         }
 
-        public Rect(Rect source)
-        {
-            x = source.x;
-            y = source.y;
-            width = source.width;
-            height = source.height;
-        }
-
         public float xMin
         {
             get { return x; }
@@ -51,18 +43,6 @@ namespace UnityEngine
             set { height = value - y; }
         }
 
-        public Vector2 position
-        {
-            get { return new Vector2(x, y); }
-            set { x = value.x; y = value.y; }
-        }
-
-        public Vector2 size
-        {
-            get { return new Vector2(width, height); }
-            set { width = value.x; height = value.y; }
-        }
-
         public Vector2 center
         {
             get { return new Vector2(x + width / 2f, y + height / 2f); }
@@ -78,9 +58,6 @@ namespace UnityEngine
         {
             return Contains(new Vector2(point.x, point.y));
         }
-
-        public static bool operator ==(Rect a, Rect b) { return a.Equals(b); }
-        public static bool operator !=(Rect a, Rect b) { return !a.Equals(b); }
 
         public bool Equals(Rect other)
         {

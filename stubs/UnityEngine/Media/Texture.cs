@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         RGB24 = 3,
         RGBA32 = 4,
-        ARGB32 = 5,
         DXT1 = 10
     }
 
@@ -50,11 +49,6 @@ namespace UnityEngine
             m_Format = format;
         }
 
-        public TextureFormat format
-        {
-            get { return m_Format; }
-        }
-
         public Color GetPixel(int x, int y)
         {
             if (m_Pixels == null || m_Width == 0 || m_Height == 0)
@@ -73,29 +67,6 @@ namespace UnityEngine
                 return;
             }
             Pixels()[y * m_Width + x] = color;
-        }
-
-        public Color[] GetPixels()
-        {
-            Color[] result = new Color[m_Width * m_Height];
-            if (m_Pixels != null)
-            {
-                for (int i = 0; i < result.Length; i++)
-                {
-                    result[i] = m_Pixels[i];
-                }
-            }
-            return result;
-        }
-
-        public void SetPixels(Color[] colors)
-        {
-            Color32[] pixels = Pixels();
-            int n = Math.Min(colors.Length, pixels.Length);
-            for (int i = 0; i < n; i++)
-            {
-                pixels[i] = colors[i];
-            }
         }
 
         // Copies the screen into the texture; the stand-in's screen has no renderer, so it is opaque black.

@@ -41,11 +41,6 @@ namespace UnityEngine
             }
         }
 
-        public string url
-        {
-            get { return m_Url; }
-        }
-
         public bool isDone
         {
             get { return m_Done; }
@@ -221,30 +216,10 @@ namespace UnityEngine
     public class WWWForm
     {
         private readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
-        private readonly List<BinaryField> m_Files = new List<BinaryField>();
-        private readonly string m_Boundary = "----form" + Guid.NewGuid().ToString("N");
-
-        private class BinaryField
-        {
-            public string Name;
-            public byte[] Contents;
-            public string FileName;
-            public string MimeType;
-        }
 
         public void AddField(string fieldName, string value)
         {
             m_Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
-        }
-
-        public void AddField(string fieldName, int i)
-        {
-            AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture));
-        }
-
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
-        {
-            m_Files.Add(new BinaryField { Name = fieldName, Contents = contents ?? new byte[0], FileName = fileName, MimeType = mimeType });
         }
 
         public Dictionary<string, string> headers
@@ -252,16 +227,14 @@ namespace UnityEngine
             get
             {
                 Dictionary<string, string> h = new Dictionary<string, string>();
-                h["Content-Type"] = m_Files.Count == 0
-                    ? "application/x-www-form-urlencoded"
-                    : "multipart/form-data; boundary=\"" + m_Boundary + "\"";
+                h["Content-Type"] = "application/x-www-form-urlencoded";
                 return h;
             }
         }
 
         public byte[] data
         {
-            get { return m_Files.Count == 0 ? UrlEncoded() : Multipart(); }
+            get { return UrlEncoded(); }
         }
 
         private byte[] UrlEncoded()
@@ -276,32 +249,6 @@ namespace UnityEngine
                 sb.Append(Uri.EscapeDataString(field.Key)).Append('=').Append(Uri.EscapeDataString(field.Value));
             }
             return Encoding.UTF8.GetBytes(sb.ToString());
-        }
-
-        private byte[] Multipart()
-        {
-            MemoryStream ms = new MemoryStream();
-            foreach (KeyValuePair<string, string> field in m_Fields)
-            {
-                Write(ms, "--" + m_Boundary + "\r\nContent-Disposition: form-data; name=\"" + field.Key + "\"\r\n"
-                    + "Content-Type: text/plain; charset=\"utf-8\"\r\n\r\n" + field.Value + "\r\n");
-            }
-            foreach (BinaryField file in m_Files)
-            {
-                Write(ms, "--" + m_Boundary + "\r\nContent-Disposition: form-data; name=\"" + file.Name + "\"; filename=\""
-                    + (file.FileName ?? file.Name + ".dat") + "\"\r\nContent-Type: " + (file.MimeType ?? "application/octet-stream")
-                    + "\r\n\r\n");
-                ms.Write(file.Contents, 0, file.Contents.Length);
-                Write(ms, "\r\n");
-            }
-            Write(ms, "--" + m_Boundary + "--\r\n");
-            return ms.ToArray();
-        }
-
-        private static void Write(Stream s, string text)
-        {
-            byte[] b = Encoding.UTF8.GetBytes(text);
-            s.Write(b, 0, b.Length);
         }
     }
 }
