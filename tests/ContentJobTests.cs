@@ -73,7 +73,7 @@ public class ContentJobTests
     }
 }
 
-// Rule tests: the sync's download manager and the countries' built-in list, called directly.
+// Rule tests: the sync's download manager, the history's video deletion and the countries' built-in list, called directly.
 [Collection("engine")]
 public class ContentRuleTests
 {
@@ -105,6 +105,21 @@ public class ContentRuleTests
         Assert.Equal(DLCManager_DownloadState.SAVED, good.mDLC_DownloadStatus);
         Assert.Equal(1f, good.DownloadProgress);
         Assert.Equal(DLCManager_DownloadState.DOWNLOADED_WITH_ERROR, bad.mDLC_DownloadStatus);
+    }
+
+    [Fact]
+    public void DeletingVideoRemovesOnlyTheNamedVideo()
+    {
+        string kept = FileManager.AppendPathString(FileManager.VideoFolderPath, "b-old_town_clip.mp4");
+        string named = FileManager.AppendPathString(FileManager.VideoFolderPath, "a-city_tour_clip.mp4");
+        System.IO.Directory.CreateDirectory(FileManager.VideoFolderPath);
+        System.IO.File.WriteAllText(kept, "x");
+        System.IO.File.WriteAllText(named, "x");
+        new GameObject("DeleteVideo").AddComponent<DeleteVideo>();
+        Host.RunFrames(1);
+        DeleteVideo.DeletingVideo("a-city_tour_clip.mp4");
+        Assert.False(System.IO.File.Exists(named));
+        Assert.True(System.IO.File.Exists(kept));
     }
 
     [Fact]
