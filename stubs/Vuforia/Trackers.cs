@@ -189,18 +189,8 @@ namespace Vuforia
             return null;
         }
 
-        // An absolute path may come as a file:// URL; the other kinds are relative to the app's
-        // streaming assets.
+        // The app loads its data sets by absolute path, plain or as a file:// URL.
         private static string Resolve(string path, QCARUnity.StorageType storageType)
-        {
-            if (storageType == QCARUnity.StorageType.STORAGE_ABSOLUTE)
-            {
-                return StripFileScheme(path);
-            }
-            return StripFileScheme(Application.streamingAssetsPath) + "/" + path;
-        }
-
-        private static string StripFileScheme(string path)
         {
             return path.StartsWith("file://") ? path.Substring(7) : path;
         }
