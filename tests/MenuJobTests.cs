@@ -78,7 +78,6 @@ public class EngineRuleTests
 
     static EngineRuleTests()
     {
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Directory.CreateTempSubdirectory("engine-").FullName);
         Host.Output = line => printed.AppendLine(line);
     }
 

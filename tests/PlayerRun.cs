@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.Runtime.CompilerServices;
 using System.Text;
 using Xunit;
 
@@ -6,6 +7,13 @@ using Xunit;
 // on standard input, against the server stand-in that the tests start on a free port.
 public static class Repo
 {
+    /// <summary>The tests that call the game's classes in this process get a data folder of their own.</summary>
+    [ModuleInitializer]
+    internal static void GiveThisProcessADataFolder()
+    {
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Directory.CreateTempSubdirectory("engine-").FullName);
+    }
+
     public static readonly string Root = FindRoot();
     static readonly string Config = new DirectoryInfo(AppContext.BaseDirectory).Parent.Name;
 

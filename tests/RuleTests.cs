@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Xunit;
 
 // Rule tests: the first commit's classes called directly, on the branches the jobs rest on.
+[Collection("engine")]
 public class VersionRuleTests
 {
     [Theory]
