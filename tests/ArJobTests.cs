@@ -95,9 +95,11 @@ public class ArJobTests
     public void SampleHandlersFollowTheirTargets()
     {
         var player = Synced();
-        player.Run("ver1", "frames 2", "found wireframe_target", "found mask_target", "lost wireframe_target", "lost mask_target");
+        player.Run("ver1", "frames 2", "found wireframe_target", "found mask_target", "lost wireframe_target", "lost mask_target",
+            "found wireframe_target", "found mask_target");
         player.InOrder("Setting BehaviourComponentFactory", "Trackable wireframe_target found", "Trackable mask_target found",
-            "Trackable wireframe_target lost", "Trackable mask_target lost");
+            "Renderer off WireframeCube", "Trackable wireframe_target lost", "Renderer off MaskedCube", "Trackable mask_target lost",
+            "Renderer on WireframeCube", "Trackable wireframe_target found", "Renderer on MaskedCube", "Trackable mask_target found");
         Assert.DoesNotContain("Exception", player.Output);
     }
 
@@ -132,14 +134,6 @@ public class ArJobTests
 [Collection("engine")]
 public class ArRuleTests
 {
-    static ArRuleTests()
-    {
-        if (Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") == null)
-        {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Directory.CreateTempSubdirectory("engine-").FullName);
-        }
-    }
-
     [Fact]
     public void GetInfoXmlReadsEveryTagOfItsTarget()
     {
@@ -305,6 +299,23 @@ public class ArRuleTests
         Assert.True(HuntManager.GetHuntGameById("1").GetHuntByName("a1").IsCompleted);
         Assert.False(HuntManager.GetHuntGameById("2").IsCompleted);
         Assert.DoesNotContain("\"9\"", System.IO.File.ReadAllText(FileManager.AppendPathString(FileManager.DataFolderPath, "playerdata.json")));
+    }
+
+    [Fact]
+    public void TurnOffRemovesThePlaceholderMeshAndMaskOutSetsEveryMaterialSlot()
+    {
+        GameObject placeholder = GameObject.CreatePrimitive(PrimitiveType.Cube);
+        placeholder.AddComponent<TurnOffBehaviour>();
+        GameObject masked = GameObject.CreatePrimitive(PrimitiveType.Cube);
+        masked.GetComponent<Renderer>().sharedMaterials = new[] { new Material(Shader.Find("A")), new Material(Shader.Find("B")) };
+        Material mask = new Material(Shader.Find("DepthMask"));
+        masked.AddComponent<MaskOutBehaviour>().maskMaterial = mask;
+        Host.RunFrames(1);
+        Assert.Null(placeholder.GetComponent<MeshRenderer>());
+        Assert.Null(placeholder.GetComponent<MeshFilter>());
+        Assert.Equal(new[] { mask, mask }, masked.GetComponent<Renderer>().sharedMaterials);
+        Object.Destroy(placeholder);
+        Object.Destroy(masked);
     }
 
     [Fact]

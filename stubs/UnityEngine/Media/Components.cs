@@ -1,5 +1,6 @@
 // Stand-in for the engine's render, physics-shape, audio and GUITexture components: no renderer, physics or
-// audio engine here, so they keep their state (audio prints what it is told).
+// audio engine here, so they keep their state (a renderer prints when it is shown or hidden, audio prints
+// what it is told).
 namespace UnityEngine
 {
     public class Renderer : Component
@@ -10,7 +11,14 @@ namespace UnityEngine
         public bool enabled
         {
             get { return m_Enabled; }
-            set { m_Enabled = value; }
+            set
+            {
+                if (value != m_Enabled)
+                {
+                    Host.Print("Renderer " + (value ? "on " : "off ") + name);
+                }
+                m_Enabled = value;
+            }
         }
 
         public Material material
