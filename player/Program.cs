@@ -18,7 +18,7 @@ public static class Program
         while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
         {
             line = line.Trim();
-            if (line.Length == 0 || line.StartsWith("#"))
+            if (line.Length == 0)
             {
                 continue;
             }

@@ -139,14 +139,7 @@ namespace Vuforia
                 return false;
             }
             XmlDocument xml = new XmlDocument();
-            try
-            {
-                xml.Load(file);
-            }
-            catch (XmlException)
-            {
-                return false;
-            }
+            xml.Load(file);
             StateManager stateManager = TrackerManager.Instance.GetStateManager();
             foreach (XmlElement element in xml.GetElementsByTagName("ImageTarget"))
             {

@@ -133,7 +133,7 @@ namespace Server
 
         private JsonObject Load(string fbId)
         {
-            if (string.IsNullOrEmpty(fbId) || fbId.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
+            if (string.IsNullOrEmpty(fbId))
             {
                 return null;
             }

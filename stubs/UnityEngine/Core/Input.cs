@@ -14,10 +14,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -101,7 +98,7 @@ namespace UnityEngine
         internal static void BeginTouch(Vector2 at)
         {
             s_Touches.Clear();
-            s_Touches.Add(new Touch { fingerId = 0, position = at, phase = TouchPhase.Began, tapCount = 1 });
+            s_Touches.Add(new Touch { position = at, phase = TouchPhase.Began });
             s_MousePosition = new Vector3(at.x, at.y, 0f);
             s_MouseDown = true;
         }
@@ -112,7 +109,6 @@ namespace UnityEngine
             {
                 Touch t = s_Touches[i];
                 t.phase = TouchPhase.Ended;
-                t.deltaPosition = Vector2.zero;
                 s_Touches[i] = t;
             }
             s_MouseUp = true;

@@ -12,7 +12,7 @@ namespace UnityEngine
 
         public static float deltaTime
         {
-            get { return c_DeltaTime * timeScale; }
+            get { return c_DeltaTime; }
         }
 
         public static float time
@@ -24,7 +24,5 @@ namespace UnityEngine
         {
             get { return s_FrameCount; }
         }
-
-        public static float timeScale { get; set; } = 1f;
     }
 }

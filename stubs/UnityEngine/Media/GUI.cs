@@ -27,18 +27,12 @@ namespace UnityEngine
         {
             matrix = Matrix4x4.identity;
             color = Color.white;
-            backgroundColor = Color.white;
-            contentColor = Color.white;
             enabled = true;
         }
 
         public static Matrix4x4 matrix { get; set; }
 
         public static Color color { get; set; }
-
-        public static Color backgroundColor { get; set; }
-
-        public static Color contentColor { get; set; }
 
         public static bool enabled { get; set; }
 

@@ -21,18 +21,12 @@ namespace UnityEngine
         {
             name = "";
             normal = new GUIStyleState();
-            hover = new GUIStyleState();
-            active = new GUIStyleState();
             normal.textColor = Color.black;
         }
 
         public string name { get; set; }
 
         public GUIStyleState normal { get; set; }
-
-        public GUIStyleState hover { get; set; }
-
-        public GUIStyleState active { get; set; }
 
         public int fontSize { get; set; }
 
@@ -90,7 +84,6 @@ namespace UnityEngine
             button = NewStyle("button");
             label = NewStyle("label");
             window = NewStyle("window");
-            textField = NewStyle("textfield");
         }
 
         public GUIStyle box { get; set; }
@@ -100,8 +93,6 @@ namespace UnityEngine
         public GUIStyle label { get; set; }
 
         public GUIStyle window { get; set; }
-
-        public GUIStyle textField { get; set; }
 
         // The named style. A placeholder skin holds no styles of its own, so a missing name gets a new style
         // with a blank background, kept in customStyles.
@@ -118,9 +109,9 @@ namespace UnityEngine
             return found;
         }
 
-        public GUIStyle FindStyle(string styleName)
+        private GUIStyle FindStyle(string styleName)
         {
-            foreach (GUIStyle style in new GUIStyle[] { box, button, label, window, textField })
+            foreach (GUIStyle style in new GUIStyle[] { box, button, label, window })
             {
                 if (style != null && string.Equals(style.name, styleName, StringComparison.OrdinalIgnoreCase))
                 {
