@@ -29,10 +29,7 @@ public static partial class Scenes
         GameObject canvas = Canvas();
         HistoryUI history = Add<HistoryUI>("HistoryUI");
         history.m_ContentVersionText = UIText(canvas, "ContentVersion", "Content version ");
-        GameObject panel = new GameObject("ContentPanel");
-        panel.AddComponent<RectTransform>();
-        panel.transform.SetParent(canvas.transform);
-        history.m_ContentPanelObject = panel;
+        history.m_ContentPanelObject = Panel(canvas, "ContentPanel");
         UIButton(canvas, "Back", history.GoToMain);
         Make("DeleteVideo", typeof(DeleteVideo));
 

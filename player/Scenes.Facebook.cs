@@ -151,20 +151,4 @@ public static partial class Scenes
         voucher.redeemedBanner = banner;
         ui.mVoucherListButton = row;
     }
-
-    static GameObject Panel(GameObject parent, string name)
-    {
-        GameObject panel = new GameObject(name);
-        panel.AddComponent<RectTransform>();
-        panel.transform.SetParent(parent.transform);
-        return panel;
-    }
-
-    static Image UIImage(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.AddComponent<RectTransform>();
-        go.transform.SetParent(parent.transform);
-        return go.AddComponent<Image>();
-    }
 }

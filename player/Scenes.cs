@@ -64,10 +64,8 @@ public static partial class Scenes
     /// <summary>A UI button under the parent with a label, wired to the handler its name tells.</summary>
     static Button UIButton(GameObject parent, string name, Action onClick)
     {
-        GameObject go = new GameObject(name);
-        go.AddComponent<RectTransform>();
+        GameObject go = Panel(parent, name);
         go.AddComponent<Image>();
-        go.transform.SetParent(parent.transform);
         Button button = go.AddComponent<Button>();
         button.onClick.AddListener(() => onClick());
         UIText(go, name + "Label", name);
@@ -76,11 +74,22 @@ public static partial class Scenes
 
     static Text UIText(GameObject parent, string name, string text)
     {
-        GameObject go = new GameObject(name);
-        go.AddComponent<RectTransform>();
-        go.transform.SetParent(parent.transform);
-        Text label = go.AddComponent<Text>();
+        Text label = Panel(parent, name).AddComponent<Text>();
         label.text = text;
         return label;
+    }
+
+    static Image UIImage(GameObject parent, string name)
+    {
+        return Panel(parent, name).AddComponent<Image>();
+    }
+
+    /// <summary>A UI object under the parent.</summary>
+    static GameObject Panel(GameObject parent, string name)
+    {
+        GameObject panel = new GameObject(name);
+        panel.AddComponent<RectTransform>();
+        panel.transform.SetParent(parent.transform);
+        return panel;
     }
 }
