@@ -56,7 +56,7 @@ namespace UnityEngine
             string name = Path.GetFileName(full);
             foreach (string f in Directory.GetFiles(dir))
             {
-                if (Path.GetFileNameWithoutExtension(f) == name && !f.EndsWith(".meta", StringComparison.Ordinal))
+                if (Path.GetFileNameWithoutExtension(f) == name)
                 {
                     return f;
                 }
@@ -69,23 +69,11 @@ namespace UnityEngine
             switch (extension.ToLowerInvariant())
             {
                 case ".png":
-                case ".jpg":
-                case ".jpeg":
-                case ".psd":
-                case ".tga":
                     return typeof(Texture2D);
                 case ".guiskin":
                     return typeof(GUISkin);
                 case ".ttf":
-                case ".otf":
-                case ".fontsettings":
                     return typeof(Font);
-                case ".mat":
-                    return typeof(Material);
-                case ".wav":
-                case ".mp3":
-                case ".ogg":
-                    return typeof(AudioClip);
             }
             return null;
         }
