@@ -29,7 +29,6 @@ public static partial class Scenes
         overlay.AddComponent<RectTransform>();
         overlay.AddComponent<LoadingObjectScript>();
         Object.DontDestroyOnLoad(overlay);
-        overlay.SetActive(false);
         Host.RegisterPrefab("Loading", overlay);
     }
 

@@ -89,13 +89,16 @@ public class EngineRuleTests
     }
 
     [Fact]
-    public void LoadingOverlayHidesItselfAfterTenSeconds()
+    public void ScanShowsTheMenusLoadingOverlayWhichHidesItselfAfterTenSeconds()
     {
-        GameObject overlay = new GameObject("Loading");
-        Host.RegisterPrefab("Loading", overlay);
-        overlay.AddComponent<RectTransform>();
-        overlay.AddComponent<LoadingObjectScript>();
-        LoadingManager.Initialize();
+        Scenes.RegisterAll();
+        Host.RegisterScene("ver1", 3, () => { });   // the AR scene's own run is the AR job tests'
+        Host.LoadFirstScene("mymain");
+        Host.RunFrames(1);
+        Host.Click("Scan");
+        Assert.True(LoadingManager.LoadedObject.activeInHierarchy);
+        Assert.Equal("Canvas", LoadingManager.LoadedObject.transform.parent.name);
+        Host.RunFrames(1);
         LoadingManager.Show();
         Host.RunFrames(450);
         Assert.True(LoadingManager.IsShowing);
