@@ -322,7 +322,7 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(type.ToString());
             go.AddComponent<MeshFilter>();
-            go.AddComponent<MeshRenderer>();
+            go.AddComponent<MeshRenderer>().sharedMaterial = new Material();
             if (type == PrimitiveType.Cube)
             {
                 go.AddComponent<BoxCollider>();

@@ -46,7 +46,8 @@ namespace UnityEngine
             return false;
         }
 
-        // What the last OnGUI pass drew, then the active UI texts and buttons and the shown GUITextures.
+        // What the last OnGUI pass drew, then the active UI texts and buttons, the shown GUITextures and the
+        // shader of each shown renderer's material.
         public static IEnumerable<string> ScreenLines()
         {
             List<string> lines = new List<string>(GUI.Internal_LastScreen());
@@ -69,6 +70,13 @@ namespace UnityEngine
                 if (guiTexture.enabled && guiTexture.texture != null)
                 {
                     lines.Add("GUITexture: " + guiTexture.gameObject.name);
+                }
+            }
+            foreach (Renderer renderer in (Renderer[])Object.FindObjectsOfType(typeof(Renderer)))
+            {
+                if (renderer.enabled && renderer.sharedMaterial != null && renderer.sharedMaterial.shader != null)
+                {
+                    lines.Add("Renderer: " + renderer.gameObject.name + " " + renderer.sharedMaterial.shader.name);
                 }
             }
             return lines;
