@@ -91,7 +91,15 @@ namespace Vuforia
             mStatus = newStatus;
             foreach (ITrackableEventHandler handler in mHandlers.ToArray())
             {
-                handler.OnTrackableStateChanged(previous, newStatus);
+                // The engine logs an exception that a script throws and goes on.
+                try
+                {
+                    handler.OnTrackableStateChanged(previous, newStatus);
+                }
+                catch (System.Exception e)
+                {
+                    Debug.LogException(e);
+                }
             }
         }
     }

@@ -12,5 +12,10 @@ namespace UnityEngine
         {
             Log(message);
         }
+
+        public static void LogException(System.Exception exception)
+        {
+            Host.PrintException(exception);
+        }
     }
 }
