@@ -48,7 +48,7 @@ public class HistoryUI : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyUp(KeyCode.Escape))
 		{
 			GoToMain();
 		}
