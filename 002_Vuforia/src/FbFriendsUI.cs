@@ -33,7 +33,7 @@ public class FbFriendsUI : MonoBehaviour
 
 	void Update()
 	{
-		if (Input.GetKey (KeyCode.Escape)) 
+		if (Input.GetKeyUp (KeyCode.Escape)) 
 		{
 			BackToLogin();
 		}
@@ -86,8 +86,6 @@ public class FbFriendsUI : MonoBehaviour
 		{
 			var dict = Facebook.MiniJSON.Json.Deserialize(jsonStr) as IDictionary;
 			var friendsDict = dict["friends"] as IDictionary;
-			var pagingDict = friendsDict["paging"] as IDictionary;
-			var nextPageURL = pagingDict["next"].ToString();
 
 			var dataDict = friendsDict["data"] as IList;
 
@@ -98,7 +96,17 @@ public class FbFriendsUI : MonoBehaviour
 					var friendDict = dataDict[i] as IDictionary;
 					AddNewFriend(friendDict["id"], friendDict["name"]);
 				}
-				CreateLoadMoreButton(nextPageURL);
+				var pagingDict = friendsDict["paging"] as IDictionary;
+				if(pagingDict != null && pagingDict["next"] != null)
+				{
+					CreateLoadMoreButton(pagingDict["next"].ToString());
+				}
+				else
+				{
+					GameObject noMore = Instantiate(m_NoMoreFriendText) as GameObject;
+					noMore.transform.SetParent(contentPanel);
+					ResetObjectSize (noMore);
+				}
 			}
 			else
 			{
