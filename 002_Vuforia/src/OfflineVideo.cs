@@ -123,6 +123,7 @@ public class OfflineVideo {
 	/// <summary>
 	/// Downloads the video asynchrously
 	/// Logs the error message if the download fails
+	/// Calls back once the download has ended, saved or failed
 	/// </summary>
 	/// <param name="callback">Callback function.</param>
 	public IEnumerator DownloadVideo(CallbackFunction callback)
@@ -140,9 +141,9 @@ public class OfflineVideo {
 			string[] lines = m_URL.Split('/');
 			Directory.CreateDirectory(FileManager.VideoFolderPath);
 			File.WriteAllBytes(FileManager.AppendPathString(FileManager.VideoFolderPath, lines[lines.Length-1]), m_Downloader.bytes);
-
-			// Perform the action of downloaded callback
-			callback();
 		}
+
+		// Perform the action of downloaded callback
+		callback();
 	}
 }
