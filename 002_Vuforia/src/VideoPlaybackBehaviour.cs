@@ -1,7 +1,7 @@
 /*
  * The video shown on an image target. run takes up m_path, the video's URL, and its file name;
- * StartDownload fetches it once into the Video folder, and VideoPlayer plays that local copy (a
- * plain file path in m_path is played where it is). The target's handler sets the focus while the
+ * StartDownload fetches it once into the Video folder, showing its progress on ConnectingText, and
+ * VideoPlayer plays that local copy (a plain file path in m_path is played where it is). The target's handler sets the focus while the
  * target is in view and reads CurrentState to pause and unload the video once it is lost. With
  * repeat set, the video starts over when it reaches its end.
  */
@@ -108,7 +108,14 @@ public class VideoPlaybackBehaviour : MonoBehaviour
 		}
 
 		WWW www = new WWW(url);
-		yield return www;
+		while (!www.isDone)
+		{
+			if (ConnectingText.instance != null)
+			{
+				ConnectingText.instance.UpdatePercentage((int)(www.progress * 100));
+			}
+			yield return null;
+		}
 
 		if (mDownloadingPath == localPath)
 		{
