@@ -81,9 +81,14 @@ namespace UnityEngine
             get { return Path.Combine(Host.ProjectRoot, "002_Vuforia"); }
         }
 
+        // A file:// URL as on the phone; the editor gives the plain folder path.
         public static string streamingAssetsPath
         {
-            get { return "file://" + Path.Combine(Host.ProjectRoot, "002_Vuforia", "StreamingAssets"); }
+            get
+            {
+                string folder = Path.Combine(Host.ProjectRoot, "002_Vuforia", "StreamingAssets");
+                return platform == RuntimePlatform.WindowsEditor ? folder : "file://" + folder;
+            }
         }
 
         public static void OpenURL(string url)

@@ -1,5 +1,6 @@
 // Stand-in for the engine's WWW and WWWForm: real GET/POST over one shared HttpClient (which honours
-// http_proxy) and file reads for file:// URLs and plain paths, each running as a task.
+// http_proxy; while it is set, https addresses go as plain http) and file reads for file:// URLs and
+// plain paths, each running as a task.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -158,7 +159,7 @@ namespace UnityEngine
         {
             try
             {
-                using (HttpRequestMessage request = new HttpRequestMessage(method, m_Url))
+                using (HttpRequestMessage request = new HttpRequestMessage(method, Sent(m_Url)))
                 {
                     if (body != null)
                     {
@@ -180,6 +181,13 @@ namespace UnityEngine
             {
                 Finish(null, e.Message);
             }
+        }
+
+        // The server stand-in has no TLS: while http_proxy points at it, an https address goes to it as plain http.
+        private static string Sent(string u)
+        {
+            bool proxied = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("http_proxy"));
+            return proxied && u.StartsWith("https://", StringComparison.OrdinalIgnoreCase) ? "http://" + u.Substring("https://".Length) : u;
         }
 
         private void ReadFile(string u)
