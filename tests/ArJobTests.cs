@@ -30,9 +30,11 @@ public class ArJobTests
     public void SetUpLoadsBothDataSetsAndActivatesTheFirst()
     {
         var player = Synced();
-        player.Run("ver1", "frames 2", "found brochure_video");
+        string dataSet = player.File("travelar01.xml");
+        System.IO.File.WriteAllText(dataSet, System.IO.File.ReadAllText(dataSet).Replace("</Tracking>", "<ImageTarget name=\"unlisted\" size=\"1 1\"/></Tracking>"));
+        player.Run("ver1", "frames 2", "found unlisted", "found brochure_video");
         player.InOrder("Unity player AndroidUnityPlayer", "Setting BehaviourComponentFactory", "travelar01.xml", "travelar02.xml", "Data set active travelar01.xml", "Initialized",
-            "Camera: target brochure_video not in an active data set");
+            "Trackable unlisted found", "Exception: NullReferenceException", "Camera: target brochure_video not in an active data set");
         Assert.Contains("Not Yet Initialized\nFirstInit Failed", new PlayerRun().Run("ver1", "frames 2"));
     }
 
@@ -41,13 +43,13 @@ public class ArJobTests
     {
         var player = Synced();
         player.Run("ver1", "offline", "frames 1", "found city_video", "frames 3", "lost city_video", "online",
-            "found city_video", "frames 5", "lost city_video", "frames 2", "found city_video", "frames 3",
+            "found city_video", "screen", "frames 5", "lost city_video", "frames 2", "found city_video", "frames 3",
             "tap city_video/Web", "lost city_video", "found city_video", "tap city_video/Email",
             "lost city_video", "found city_video", "tap city_video/Phone",
             "lost city_video", "found city_video", "tap city_video/Map",
             "lost city_video", "found city_video", "tap city_video/Facebook");
         player.InOrder("Trackable city_video found", "Trackable city_video lost", "Trackable city_video found",
-            "Downloading video: http://content.example/videos/v01-city_tour_clip.mp4", "Video play v01-city_tour_clip.mp4 at 0.00",
+            "Downloading video: http://content.example/videos/v01-city_tour_clip.mp4", "screen Label: 0%", "Video play v01-city_tour_clip.mp4 at 0.00",
             "Video pause v01-city_tour_clip.mp4", "Video unload", "Video play v01-city_tour_clip.mp4",
             "OpenURL http://www.site.example/city\nCamera stop", "OpenURL mailto:info@site.example\nCamera stop",
             "OpenURL tel:0123456789\nCamera stop", "OpenURL http://maps.google.com/maps?q=Old+Town+Square\nCamera stop",
@@ -96,10 +98,11 @@ public class ArJobTests
     {
         var player = Synced();
         player.Run("ver1", "frames 2", "found wireframe_target", "found mask_target", "lost wireframe_target", "lost mask_target",
-            "found wireframe_target", "found mask_target");
+            "found wireframe_target", "found mask_target", "screen");
         player.InOrder("Setting BehaviourComponentFactory", "Trackable wireframe_target found", "Trackable mask_target found",
             "Renderer off WireframeCube", "Trackable wireframe_target lost", "Renderer off MaskedCube", "Trackable mask_target lost",
-            "Renderer on WireframeCube", "Trackable wireframe_target found", "Renderer on MaskedCube", "Trackable mask_target found");
+            "Renderer on WireframeCube", "Trackable wireframe_target found", "Renderer on MaskedCube", "Trackable mask_target found",
+            "screen Renderer: MaskedCube DepthMask");
         Assert.DoesNotContain("Exception", player.Output);
     }
 

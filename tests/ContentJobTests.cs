@@ -25,6 +25,7 @@ public class ContentJobTests
         player.InOrder("isCopyFile: True", "All Files Saved", "scene mymain");
         Assert.DoesNotContain("Download Succeed: AndroidAppVersion.txt", output);
         Assert.Equal("1.0.0", System.IO.File.ReadAllText(player.File("content_version.txt")));
+        Assert.Contains("scene mymain", new PlayerRun { Platform = "WindowsEditor" }.Run("0", "offline", "frames 20"));
         // Going offline in the frames between the server's content version and the content downloads.
         player.Run("0", "frames 5", "offline", "frames 3", "screen", "online", "click RetryButton", "frames 10");
         player.InOrder("not up-to-date", "info.xml Error", "Label: Connection Error", "Button: SkipButton", "Button: RetryButton", "Download Succeed: info.xml", "scene mymain");
@@ -58,6 +59,7 @@ public class ContentJobTests
         string after = output.Substring(output.LastIndexOf("Text: Content version"));
         Assert.Single(after.Split('\n'), l => l.StartsWith("screen Text:  "));
         Assert.Contains("Text: " + kept, after);
+        Assert.DoesNotContain("Quit", output);
         Assert.Contains("scene mymain", player.Run("history", "click Back"));
     }
 
@@ -70,6 +72,8 @@ public class ContentJobTests
             "scene download", "http://content.example/All_Videos/videos/THA/t01-bangkok_clip.mp4", "scene main");
         string served = System.IO.Path.Combine(Repo.Root, "stubs/server/data/content.example/All_Videos/videos/THA/t01-bangkok_clip.mp4");
         Assert.Equal(System.IO.File.ReadAllBytes(served), System.IO.File.ReadAllBytes(player.File("Video/t01-bangkok_clip.mp4")));
+        player.Run("main", "frames 3", "click ENGLISH", "offline", "frames 3");
+        player.InOrder("scene download", "Could not resolve host", "scene main");
     }
 }
 

@@ -39,14 +39,16 @@ public class FacebookJobTests
     }
 
     [Fact]
-    public void OfflineToastOnBothSignInScreensThatSwitchEachOther()
+    public void OfflineToastOnBothSignInScreensThatSwitchEachOtherAndTheOlderOneContinuesToRedeem()
     {
         var player = new PlayerRun();
         player.Run("FbLogin", "offline", "click RedeemFBLoginButton", "screen", "online", "click Open Facebook", "frames 2",
             "click RedeemFBLoginButton", "frames 3", "screen", "click RedeemFBLogoutButton", "frames 2", "offline",
-            "click RedeemFBLoginButton", "screen", "click Open Facebook", "frames 2");
+            "click RedeemFBLoginButton", "screen", "click Open Facebook", "frames 2", "online", "click Open Facebook", "frames 2",
+            "click RedeemFBLoginButton", "frames 3", "click RedeemContinueButton", "frames 3");
         const string toast = "screen Label: No internet connectivity detected. Please reconnect and try again.";
-        player.InOrder(toast, "scene FacebookTestScene", "screen Label: Login as Alex Example", toast, "scene FbLogin");
+        player.InOrder(toast, "scene FacebookTestScene", "screen Label: Login as Alex Example", toast, "scene FbLogin",
+            "scene FacebookTestScene", "WWW Ok!: {\"code\":200}", "scene Redeem");
         Assert.DoesNotContain("Exception", player.Output);
     }
 
@@ -54,8 +56,13 @@ public class FacebookJobTests
     public void FriendsListLoadsMoreUntilNoMoreAndShowsEmptyAndErrorStates()
     {
         var player = SignedIn();
-        player.Run("FbFriends", "frames 3", "click Load More", "frames 3", "screen");
-        player.InOrder("Text: Sam Sample", "Text: Robin Roe", "Text: Jordan Doe", "Text: No more friends.");
+        player.Run("FbFriends", "frames 3", "click Load More", "frames 3", "screen", "key escape", "frames 2");
+        player.InOrder("Text: Sam Sample", "Text: Robin Roe", "Text: Jordan Doe", "Text: No more friends.", "scene FbLogin");
+        Assert.DoesNotContain("scene mymain", player.Output);
+        var onePage = new PlayerRun { Account = "account-one-page.json" };
+        File.WriteAllText(onePage.File("facebook_session.txt"), "1000000000000005");
+        onePage.Run("FbFriends", "frames 3", "screen");
+        onePage.InOrder("Text: Alex Example", "Text: Sam Sample", "Text: No more friends.");
         Assert.Contains("Label: Can't retrieve your friends list", new PlayerRun().Run("FbFriends", "frames 3", "screen"));
         var declined = new PlayerRun { Account = "account-declined.json" };
         File.WriteAllText(declined.File("facebook_session.txt"), "1000000000000009");
