@@ -13,9 +13,9 @@ public static partial class Scenes
         Host.RegisterScene("advertise", -1, BuildAdvertise);
         Host.RegisterScene("troubleshoot", -1, BuildTroubleshoot);
         Host.RegisterScene("loading", -1, () => Make("Loading", typeof(loadingSceneScript)));
-        Host.RegisterScene("contact", -1, () => InfoScreen<ContactUsUI>("ContactUsUI", true));
-        Host.RegisterScene("guide", -1, () => InfoScreen<GuideUI>("GuideUI", false));
-        Host.RegisterScene("troubleshootscreen", -1, () => InfoScreen<TroubleshootScreenUI>("TroubleshootScreenUI", true));
+        Host.RegisterScene("contact", -1, () => { ContactUsUI s = Add<ContactUsUI>("ContactUsUI"); InfoScreen(s.BackButtonTapped, s.EmailButtonTapped); });
+        Host.RegisterScene("guide", -1, () => InfoScreen(Add<GuideUI>("GuideUI").BackButtonTapped));
+        Host.RegisterScene("troubleshootscreen", -1, () => { TroubleshootScreenUI s = Add<TroubleshootScreenUI>("TroubleshootScreenUI"); InfoScreen(s.BackButtonTapped, s.EmailButtonTapped); });
         Host.RegisterScene("loadingscreen", -1, () => Make("LoadingScreen", typeof(loadingscreen)));
         Host.RegisterScene("loadingscreenui", -1, BuildLoadingScreenUI);
         Host.RegisterScene("sharingscreen", -1, BuildSharingScreen);
@@ -66,15 +66,14 @@ public static partial class Scenes
         Make("BacktoMain", typeof(BacktoMain));
     }
 
-    /// <summary>A screen with Back (and Email) UI buttons wired to its script's handlers.</summary>
-    static void InfoScreen<T>(string name, bool hasEmail) where T : MonoBehaviour
+    /// <summary>A screen's Back (and Email) UI buttons wired to its script's handlers.</summary>
+    static void InfoScreen(System.Action back, System.Action email = null)
     {
         GameObject canvas = Canvas();
-        T screen = Add<T>(name);
-        UIButton(canvas, "Back", () => screen.SendMessage("BackButtonTapped"));
-        if (hasEmail)
+        UIButton(canvas, "Back", back);
+        if (email != null)
         {
-            UIButton(canvas, "Email", () => screen.SendMessage("EmailButtonTapped"));
+            UIButton(canvas, "Email", email);
         }
     }
 

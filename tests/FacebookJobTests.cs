@@ -163,8 +163,8 @@ public class VoucherRuleTests
             ui.StartCoroutine((IEnumerator)redeem.Invoke(ui, new object[] { new WWW("file://" + answer) }));
             Host.RunFrames(2);
             Assert.Equal(redeemed, manager.GetVoucherStatus(index));
-            Assert.Equal(code == 404, ui.mRedeemButton.activeSelf);
-            Assert.Equal(code == 400, row.redeemedBanner.activeSelf);
+            Assert.Equal(code == 404, ui.mRedeemButton.activeInHierarchy);
+            Assert.Equal(code == 400, row.redeemedBanner.activeInHierarchy);
         }
         UnityEngine.Object.Destroy(go);
     }

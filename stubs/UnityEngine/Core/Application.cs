@@ -35,7 +35,8 @@ namespace UnityEngine
 
         public static AsyncOperation LoadLevelAsync(string name)
         {
-            return Scene.RequestLoad(name);
+            Scene.RequestLoad(name);
+            return new AsyncOperation();
         }
 
         public static string loadedLevelName
@@ -104,11 +105,6 @@ namespace UnityEngine
 
         // Writes a blank picture of the screen's size as a PNG under the persistent folder.
         public static void CaptureScreenshot(string filename)
-        {
-            CaptureScreenshot(filename, 1);
-        }
-
-        public static void CaptureScreenshot(string filename, int superSize)
         {
             string path = Path.IsPathRooted(filename) ? filename : Path.Combine(persistentDataPath, filename);
             Texture2D shot = new Texture2D(Screen.width, Screen.height);

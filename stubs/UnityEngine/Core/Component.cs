@@ -59,19 +59,6 @@ namespace UnityEngine
         {
             return m_GameObject != null ? m_GameObject.GetComponentsInChildren<T>(includeInactive) : new T[0];
         }
-
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            if (m_GameObject != null)
-            {
-                m_GameObject.SendMessage(methodName, value);
-            }
-        }
     }
 
     public class Behaviour : Component
@@ -81,22 +68,7 @@ namespace UnityEngine
         public bool enabled
         {
             get { return m_Enabled; }
-            set
-            {
-                if (m_Enabled == value)
-                {
-                    return;
-                }
-                m_Enabled = value;
-                if (m_GameObject != null && m_GameObject.activeInHierarchy && !m_Destroyed && this is MonoBehaviour)
-                {
-                    MonoBehaviour mb = (MonoBehaviour)this;
-                    if (mb.m_Awoken)
-                    {
-                        Messages.Send(this, value ? "OnEnable" : "OnDisable");
-                    }
-                }
-            }
+            set { m_Enabled = value; }
         }
     }
 }

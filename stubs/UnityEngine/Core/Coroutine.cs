@@ -2,7 +2,6 @@
 // first yield, then resumes from the frame loop when what it waits for is done.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -26,12 +25,6 @@ namespace UnityEngine
 
     public class AsyncOperation : YieldInstruction
     {
-        internal bool m_Done;
-
-        public bool isDone
-        {
-            get { return m_Done; }
-        }
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -41,27 +34,21 @@ namespace UnityEngine
             NextFrame,
             Seconds,
             EndOfFrame,
-            Routine,
-            Www,
-            Async
+            Www
         }
 
         internal readonly MonoBehaviour m_Owner;
-        internal readonly IEnumerator m_Root;
-        internal string m_MethodName;
-        private readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
+        private readonly IEnumerator m_Routine;
         private WaitKind m_Wait;
         private int m_WaitFrame;
         private float m_WaitUntil;
         private object m_WaitOn;
         internal bool m_Done;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_Owner = owner;
-            m_Root = routine;
-            m_MethodName = methodName;
-            m_Stack.Push(routine);
+            m_Routine = routine;
         }
 
         internal void Stop()
@@ -91,17 +78,13 @@ namespace UnityEngine
                     return !endOfFrame && Time.frameCount > m_WaitFrame;
                 case WaitKind.Seconds:
                     return !endOfFrame && Time.time + Time.c_Epsilon >= m_WaitUntil;
-                case WaitKind.Routine:
-                    return !endOfFrame && ((Coroutine)m_WaitOn).m_Done;
                 case WaitKind.Www:
                     return !endOfFrame && ((WWW)m_WaitOn).isDone;
-                case WaitKind.Async:
-                    return !endOfFrame && ((AsyncOperation)m_WaitOn).isDone;
             }
             return false;
         }
 
-        // Resumes the innermost routine and runs until the next yield that waits.
+        // Resumes the routine and runs it until its next yield.
         internal void Step()
         {
             if (m_Done)
@@ -113,39 +96,25 @@ namespace UnityEngine
                 Stop();
                 return;
             }
-            while (m_Stack.Count > 0)
+            bool more;
+            try
             {
-                IEnumerator top = m_Stack.Peek();
-                bool more;
-                try
-                {
-                    more = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Host.PrintException(e);
-                    Stop();
-                    return;
-                }
-                if (m_Done)
-                {
-                    return;
-                }
-                if (!more)
-                {
-                    m_Stack.Pop();
-                    continue;
-                }
-                object y = top.Current;
-                if (y is IEnumerator)
-                {
-                    m_Stack.Push((IEnumerator)y);
-                    continue;
-                }
-                SetWait(y);
+                more = m_Routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Host.PrintException(e);
+                Stop();
                 return;
             }
-            Stop();
+            if (!more)
+            {
+                Stop();
+            }
+            else if (!m_Done)
+            {
+                SetWait(m_Routine.Current);
+            }
         }
 
         private void SetWait(object y)
@@ -160,17 +129,9 @@ namespace UnityEngine
             {
                 m_Wait = WaitKind.EndOfFrame;
             }
-            else if (y is Coroutine)
-            {
-                m_Wait = WaitKind.Routine;
-            }
             else if (y is WWW)
             {
                 m_Wait = WaitKind.Www;
-            }
-            else if (y is AsyncOperation)
-            {
-                m_Wait = WaitKind.Async;
             }
             else
             {

@@ -1,5 +1,5 @@
-// Stand-in for the engine's GameObject: components, activation, tags, look-ups by name or tag, primitives
-// and SendMessage. Objects made with `new` join the current scene; a registered prefab leaves it.
+// Stand-in for the engine's GameObject: components, activation, tags, look-ups by name or tag and
+// primitives. Objects made with `new` join the current scene; a registered prefab leaves it.
 using System;
 using System.Collections.Generic;
 
@@ -10,11 +10,6 @@ namespace UnityEngine
         Cylinder,
         Cube,
         Plane
-    }
-
-    public enum SendMessageOptions
-    {
-        RequireReceiver
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -69,13 +64,6 @@ namespace UnityEngine
         {
             get { return m_Tag; }
             set { m_Tag = value; }
-        }
-
-        public int layer { get; set; }
-
-        public bool activeSelf
-        {
-            get { return m_ActiveSelf; }
         }
 
         public bool activeInHierarchy
@@ -242,27 +230,6 @@ namespace UnityEngine
                 result.SetValue(found[i], i);
             }
             return (Component[])result;
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            bool received = false;
-            foreach (Component c in m_Components.ToArray())
-            {
-                if (c is MonoBehaviour && !c.m_Destroyed)
-                {
-                    received |= Messages.Send((MonoBehaviour)c, methodName, value == null ? new object[0] : new object[] { value });
-                }
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Host.Print("SendMessage " + methodName + " has no receiver!");
-            }
         }
 
         public static GameObject Find(string name)

@@ -113,7 +113,6 @@ namespace UnityEngine
             Scene.SendToStarted("Update");
             Coroutine.ResumeAll(false);
             Scene.RunInvokes();
-            Scene.SendToStarted("LateUpdate");
             GUI.Internal_BeginFrame();
             Scene.SendToStarted("OnGUI");
             GUI.Internal_EndFrame();

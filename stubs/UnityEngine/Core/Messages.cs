@@ -37,46 +37,33 @@ namespace UnityEngine
             }
         }
 
-        // Calls the named method if the behaviour has one; true if it was found.
-        internal static bool Send(Behaviour target, string name, params object[] args)
+        // Calls the named method if the behaviour has one.
+        internal static void Send(Behaviour target, string name, params object[] args)
         {
             MethodInfo m = Find(target.GetType(), name, args.Length);
-            if (m == null && args.Length == 1)
+            if (m != null)
             {
-                m = Find(target.GetType(), name, 0);
-                args = new object[0];
+                Invoke(m, target, args);
             }
-            if (m == null)
-            {
-                return false;
-            }
-            Invoke(m, target, args);
-            return true;
         }
 
-        // Calls the named method and gives back its result (null when missing or when it threw).
-        internal static object Call(Behaviour target, string name, object[] args)
+        // Calls the named method (Invoke's target), printing when it is missing.
+        internal static void Call(Behaviour target, string name)
         {
-            MethodInfo m = Find(target.GetType(), name, args.Length);
+            MethodInfo m = Find(target.GetType(), name, 0);
             if (m == null)
             {
                 Host.Print("Method " + name + " not found in " + target.GetType().Name);
-                return null;
+                return;
             }
-            return Invoke(m, target, args);
+            Invoke(m, target, new object[0]);
         }
 
-        private static object Invoke(MethodInfo m, object target, object[] args)
+        private static void Invoke(MethodInfo m, object target, object[] args)
         {
             try
             {
-                object result = m.Invoke(target, args);
-                if (result is System.Collections.IEnumerator && target is MonoBehaviour && m.Name != "StartCoroutine"
-                    && IsLifecycle(m.Name))
-                {
-                    ((MonoBehaviour)target).StartCoroutine((System.Collections.IEnumerator)result);
-                }
-                return result;
+                m.Invoke(target, args);
             }
             catch (TargetInvocationException e)
             {
@@ -86,13 +73,6 @@ namespace UnityEngine
             {
                 Host.PrintException(e);
             }
-            return null;
-        }
-
-        // The engine runs a message that is written as a coroutine (IEnumerator Start) as a coroutine.
-        private static bool IsLifecycle(string name)
-        {
-            return name == "Start" || name == "Awake" || name == "OnLevelWasLoaded";
         }
     }
 }

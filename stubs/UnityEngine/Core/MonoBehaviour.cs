@@ -18,7 +18,7 @@ namespace UnityEngine
             {
                 return null;
             }
-            Coroutine co = new Coroutine(this, routine, null);
+            Coroutine co = new Coroutine(this, routine);
             m_Coroutines.Add(co);
             Scene.Coroutines.Add(co);
             co.Step();
@@ -35,7 +35,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            m_Invokes.Add(new Scene.InvokeEntry(methodName, Time.time + time, -1f));
+            m_Invokes.Add(new Scene.InvokeEntry(methodName, Time.time + time));
         }
 
         public void CancelInvoke()

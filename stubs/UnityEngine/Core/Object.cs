@@ -113,12 +113,8 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             Object copy = Cloner.Clone(original);
-            Transform t = copy is GameObject ? ((GameObject)copy).transform : (copy is Component ? ((Component)copy).transform : null);
-            if (t != null)
-            {
-                t.position = position;
-                t.rotation = rotation;
-            }
+            ((GameObject)copy).transform.position = position;
+            ((GameObject)copy).transform.rotation = rotation;
             return copy;
         }
 

@@ -29,8 +29,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public struct Plane
@@ -71,8 +69,6 @@ namespace UnityEngine
                 return false;
             }
             hitInfo.collider = target;
-            hitInfo.point = target.transform.position;
-            hitInfo.distance = 1f;
             return true;
         }
     }

@@ -41,12 +41,6 @@ namespace UnityEngine
             Save();
         }
 
-        private static string Get(string key)
-        {
-            string value;
-            return Values.TryGetValue(key, out value) ? value : null;
-        }
-
         public static void SetString(string key, string value)
         {
             Set(key, value ?? "");

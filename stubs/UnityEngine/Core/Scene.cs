@@ -10,14 +10,12 @@ namespace UnityEngine
         internal sealed class InvokeEntry
         {
             internal readonly string MethodName;
-            internal float Due;
-            internal readonly float Repeat;
+            internal readonly float Due;
 
-            internal InvokeEntry(string methodName, float due, float repeat)
+            internal InvokeEntry(string methodName, float due)
             {
                 MethodName = methodName;
                 Due = due;
-                Repeat = repeat;
             }
         }
 
@@ -33,7 +31,6 @@ namespace UnityEngine
         private static readonly List<KeyValuePair<Object, float>> s_DestroyQueue = new List<KeyValuePair<Object, float>>();
         private static readonly List<SceneInfo> s_Scenes = new List<SceneInfo>();
         private static SceneInfo s_Pending;
-        private static AsyncOperation s_PendingOp;
 
         internal static string CurrentName = "";
         internal static int CurrentIndex = -1;
@@ -54,27 +51,24 @@ namespace UnityEngine
             return index < 0 ? null : s_Scenes.Find(s => s.BuildIndex == index);
         }
 
-        internal static AsyncOperation RequestLoad(string name)
+        internal static void RequestLoad(string name)
         {
-            return Request(Lookup(name), "'" + name + "'");
+            Request(Lookup(name), "'" + name + "'");
         }
 
-        internal static AsyncOperation RequestLoad(int index)
+        internal static void RequestLoad(int index)
         {
-            return Request(Lookup(index), "index " + index);
+            Request(Lookup(index), "index " + index);
         }
 
-        private static AsyncOperation Request(SceneInfo info, string what)
+        private static void Request(SceneInfo info, string what)
         {
-            AsyncOperation op = new AsyncOperation();
             if (info == null)
             {
                 Host.Print("Level " + what + " couldn't be loaded because it has not been added to the build settings.");
-                return op;
+                return;
             }
             s_Pending = info;
-            s_PendingOp = op;
-            return op;
         }
 
         internal static void LoadNow(string nameOrIndex)
@@ -92,13 +86,10 @@ namespace UnityEngine
         internal static void LoadPending()
         {
             SceneInfo info = s_Pending;
-            AsyncOperation op = s_PendingOp;
             s_Pending = null;
-            s_PendingOp = null;
             if (info != null)
             {
                 Load(info);
-                op.m_Done = true;
             }
         }
 
@@ -121,13 +112,6 @@ namespace UnityEngine
             catch (Exception e)
             {
                 Host.PrintException(e);
-            }
-            foreach (MonoBehaviour mb in Behaviours())
-            {
-                if (mb.m_Awoken && mb.enabled && mb.gameObject.activeInHierarchy)
-                {
-                    Messages.Send(mb, "OnLevelWasLoaded", CurrentIndex);
-                }
             }
         }
 
@@ -182,7 +166,7 @@ namespace UnityEngine
             }
         }
 
-        // Sends a per-frame message (Update, LateUpdate, OnGUI) to the running behaviours that have started.
+        // Sends a per-frame message (Update, OnGUI) to the running behaviours that have started.
         internal static void SendToStarted(string message)
         {
             foreach (MonoBehaviour mb in Behaviours())
@@ -208,15 +192,8 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    if (e.Repeat > 0f)
-                    {
-                        e.Due += e.Repeat;
-                    }
-                    else
-                    {
-                        mb.m_Invokes.Remove(e);
-                    }
-                    Messages.Call(mb, e.MethodName, new object[0]);
+                    mb.m_Invokes.Remove(e);
+                    Messages.Call(mb, e.MethodName);
                 }
             }
         }
@@ -228,13 +205,9 @@ namespace UnityEngine
                 mb.m_Awoken = true;
                 Messages.Send(mb, "Awake");
             }
-            if (!mb.m_Destroyed && mb.enabled && mb.m_GameObject.activeInHierarchy)
-            {
-                Messages.Send(mb, "OnEnable");
-            }
         }
 
-        // Runs Awake/OnEnable or OnDisable on a subtree whose activeInHierarchy changed.
+        // Runs Awake on a subtree that became active, or stops the coroutines of one that became inactive.
         internal static void ActivationChanged(GameObject go, bool nowActive)
         {
             if (!go.m_InScene || go.m_Destroyed)
@@ -254,10 +227,6 @@ namespace UnityEngine
                 }
                 else
                 {
-                    if (mb.m_Awoken && mb.enabled)
-                    {
-                        Messages.Send(mb, "OnDisable");
-                    }
                     mb.StopAllCoroutines();
                 }
             }
@@ -306,8 +275,7 @@ namespace UnityEngine
             GameObject go = obj as GameObject;
             if (go != null)
             {
-                bool active = go.activeInHierarchy;
-                DestroyTree(go, active);
+                DestroyTree(go);
                 Transform parent = go.transform.parent;
                 if (parent != null)
                 {
@@ -323,28 +291,28 @@ namespace UnityEngine
             }
             if (c != null && c.m_GameObject != null)
             {
-                EndBehaviour(c, c.m_GameObject.activeInHierarchy);
+                EndBehaviour(c);
                 c.m_GameObject.m_Components.Remove(c);
                 return;
             }
             obj.m_Destroyed = true;
         }
 
-        private static void DestroyTree(GameObject go, bool active)
+        private static void DestroyTree(GameObject go)
         {
             foreach (Component c in go.m_Components.ToArray())
             {
-                EndBehaviour(c, active);
+                EndBehaviour(c);
             }
             foreach (Transform child in go.transform.m_Children.ToArray())
             {
-                DestroyTree(child.gameObject, active && child.gameObject.m_ActiveSelf);
+                DestroyTree(child.gameObject);
             }
             go.m_Destroyed = true;
             Objects.Remove(go);
         }
 
-        private static void EndBehaviour(Component c, bool active)
+        private static void EndBehaviour(Component c)
         {
             if (c.m_Destroyed)
             {
@@ -353,10 +321,6 @@ namespace UnityEngine
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null && mb.m_GameObject.m_InScene)
             {
-                if (active && mb.m_Awoken && mb.enabled)
-                {
-                    Messages.Send(mb, "OnDisable");
-                }
                 if (mb.m_Awoken)
                 {
                     Messages.Send(mb, "OnDestroy");

@@ -1,5 +1,5 @@
 // Stand-in for the engine's Transform and RectTransform: the parent/child hierarchy and local/world
-// position, rotation and scale (no rendering; RectTransform only keeps its layout values).
+// position, rotation and scale (no rendering; RectTransform only keeps its offsetMax).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -199,34 +199,6 @@ namespace UnityEngine
 
     public sealed class RectTransform : Transform
     {
-        public Vector2 anchoredPosition = Vector2.zero;
-        public Vector2 sizeDelta = new Vector2(100f, 100f);
-        public Vector2 pivot = new Vector2(0.5f, 0.5f);
-
-        public Vector2 offsetMin
-        {
-            get { return anchoredPosition - new Vector2(sizeDelta.x * pivot.x, sizeDelta.y * pivot.y); }
-            set
-            {
-                Vector2 max = offsetMax;
-                SetOffsets(value, max);
-            }
-        }
-
-        public Vector2 offsetMax
-        {
-            get { return anchoredPosition + new Vector2(sizeDelta.x * (1f - pivot.x), sizeDelta.y * (1f - pivot.y)); }
-            set
-            {
-                Vector2 min = offsetMin;
-                SetOffsets(min, value);
-            }
-        }
-
-        private void SetOffsets(Vector2 min, Vector2 max)
-        {
-            sizeDelta = max - min;
-            anchoredPosition = min + new Vector2(sizeDelta.x * pivot.x, sizeDelta.y * pivot.y);
-        }
+        public Vector2 offsetMax { get; set; }
     }
 }

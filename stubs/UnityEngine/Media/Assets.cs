@@ -1,5 +1,5 @@
-// Stand-in for the engine's asset types that only hold state here: Sprite, Material, Shader,
-// Font and AudioClip.
+// Stand-in for the engine's asset types that only hold state here: Sprite, Material, Shader and
+// Font.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -71,13 +71,6 @@ namespace UnityEngine
     public class Font : Object
     {
         public Font()
-        {
-        }
-    }
-
-    public class AudioClip : Object
-    {
-        internal AudioClip()
         {
         }
     }

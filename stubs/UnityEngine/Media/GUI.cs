@@ -23,18 +23,7 @@ namespace UnityEngine
         internal static string s_PendingClick;
         internal static bool s_ClickTaken;
 
-        static GUI()
-        {
-            matrix = Matrix4x4.identity;
-            color = Color.white;
-            enabled = true;
-        }
-
         public static Matrix4x4 matrix { get; set; }
-
-        public static Color color { get; set; }
-
-        public static bool enabled { get; set; }
 
         public static GUISkin skin
         {
@@ -79,7 +68,7 @@ namespace UnityEngine
         {
             string label = string.IsNullOrEmpty(text) && style != null ? style.name : text;
             Record("Button: " + label);
-            if (enabled && s_PendingClick != null && s_PendingClick == label)
+            if (s_PendingClick != null && s_PendingClick == label)
             {
                 s_PendingClick = null;
                 s_ClickTaken = true;
@@ -112,9 +101,6 @@ namespace UnityEngine
         internal static void Internal_BeginFrame()
         {
             s_Current = new List<string>();
-            matrix = Matrix4x4.identity;
-            color = Color.white;
-            enabled = true;
             s_Skin = null;
         }
 
@@ -135,20 +121,15 @@ namespace UnityEngine
         }
     }
 
+    // Turning and scaling what is drawn: nothing is drawn here.
     public static class GUIUtility
     {
         public static void RotateAroundPivot(float angle, Vector2 pivotPoint)
         {
-            Vector3 pivot = new Vector3(pivotPoint.x, pivotPoint.y, 0f);
-            GUI.matrix = Matrix4x4.Translate(pivot) * Matrix4x4.Rotate(Quaternion.Euler(0f, 0f, angle))
-                * Matrix4x4.Translate(-pivot) * GUI.matrix;
         }
 
         public static void ScaleAroundPivot(Vector2 scale, Vector2 pivotPoint)
         {
-            Vector3 pivot = new Vector3(pivotPoint.x, pivotPoint.y, 0f);
-            GUI.matrix = Matrix4x4.Translate(pivot) * Matrix4x4.Scale(new Vector3(scale.x, scale.y, 1f))
-                * Matrix4x4.Translate(-pivot) * GUI.matrix;
         }
     }
 }

@@ -48,11 +48,6 @@ namespace UnityEngine
             return new Vector2(longest * EffectiveFontSize * 0.5f, lines.Length * lineHeight);
         }
 
-        public override string ToString()
-        {
-            return "GUIStyle '" + name + "'";
-        }
-
         private int EffectiveFontSize
         {
             get { return fontSize > 0 ? fontSize : DefaultFontSize; }
@@ -80,13 +75,10 @@ namespace UnityEngine
 
         public GUISkin()
         {
-            box = NewStyle("box");
             button = NewStyle("button");
             label = NewStyle("label");
             window = NewStyle("window");
         }
-
-        public GUIStyle box { get; set; }
 
         public GUIStyle button { get; set; }
 
@@ -111,7 +103,7 @@ namespace UnityEngine
 
         private GUIStyle FindStyle(string styleName)
         {
-            foreach (GUIStyle style in new GUIStyle[] { box, button, label, window })
+            foreach (GUIStyle style in new GUIStyle[] { button, label, window })
             {
                 if (style != null && string.Equals(style.name, styleName, StringComparison.OrdinalIgnoreCase))
                 {

@@ -9,7 +9,7 @@ namespace UnityEngine
     public static partial class Host
     {
         // Clicks the button named by text: a GUI.Button of that text (or style name when its text is empty)
-        // during the next frame's OnGUI, else an active, interactable UI Button whose object name or child
+        // during the next frame's OnGUI, else an active, enabled UI Button whose object name or child
         // Text equals text. Returns whether anything was clicked.
         public static bool Click(string text)
         {
@@ -29,7 +29,7 @@ namespace UnityEngine
             }
             foreach (Button button in (Button[])Object.FindObjectsOfType(typeof(Button)))
             {
-                if (!button.enabled || !button.interactable || !Names(button, text))
+                if (!button.enabled || !Names(button, text))
                 {
                     continue;
                 }

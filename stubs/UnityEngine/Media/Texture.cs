@@ -92,7 +92,7 @@ namespace UnityEngine
         {
         }
 
-        // Reads the size of PNG or JPEG data; the pixels become blank. False when the data is no such image.
+        // Reads the size of PNG data; the pixels become blank. False when the data is no PNG.
         public bool LoadImage(byte[] data)
         {
             int w;
@@ -122,7 +122,7 @@ namespace UnityEngine
         }
     }
 
-    // Reads width and height from PNG and JPEG headers.
+    // Reads width and height from a PNG header.
     internal static class ImageHeader
     {
         public static bool TryReadSize(byte[] data, out int width, out int height)
@@ -139,37 +139,6 @@ namespace UnityEngine
                 width = ReadInt32BE(data, 16);
                 height = ReadInt32BE(data, 20);
                 return width > 0 && height > 0;
-            }
-            if (data.Length >= 4 && data[0] == 0xFF && data[1] == 0xD8)
-            {
-                int i = 2;
-                while (i + 3 < data.Length)
-                {
-                    if (data[i] != 0xFF)
-                    {
-                        return false;
-                    }
-                    byte marker = data[i + 1];
-                    if (marker == 0xFF)
-                    {
-                        i++;
-                        continue;
-                    }
-                    if ((marker >= 0xD0 && marker <= 0xD9) || marker == 0x01)
-                    {
-                        i += 2;
-                        continue;
-                    }
-                    int length = (data[i + 2] << 8) | data[i + 3];
-                    bool isFrame = marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC;
-                    if (isFrame && i + 8 < data.Length)
-                    {
-                        height = (data[i + 5] << 8) | data[i + 6];
-                        width = (data[i + 7] << 8) | data[i + 8];
-                        return width > 0 && height > 0;
-                    }
-                    i += 2 + length;
-                }
             }
             return false;
         }

@@ -76,7 +76,7 @@ namespace UnityEngine
             get { return text; }
         }
 
-        // A new texture of the downloaded image's size (PNG or JPEG), or a blank 1x1 texture.
+        // A new texture of the downloaded PNG's size, or a blank 1x1 texture.
         public Texture2D texture
         {
             get

@@ -1,5 +1,5 @@
 // Stand-in for the engine's UnityEngine.UI.Button: its onClick listeners run when the player clicks it
-// (Host.Click), while it is interactable.
+// (Host.Click).
 using System.Collections.Generic;
 using UnityEngine.Events;
 
@@ -14,17 +14,9 @@ namespace UnityEngine.UI
     {
         private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
-        public Button()
-        {
-            interactable = true;
-        }
-
-        public bool interactable { get; set; }
-
         public ButtonClickedEvent onClick
         {
             get { return m_OnClick; }
-            set { m_OnClick = value; }
         }
 
         public class ButtonClickedEvent
