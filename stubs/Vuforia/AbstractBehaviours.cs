@@ -7,13 +7,11 @@ namespace Vuforia
 {
     public abstract class QCARAbstractBehaviour : MonoBehaviour
     {
-        private IUnityPlayer mUnityPlayer;
         private bool mCameraWasStarted;
         private bool mTrackerWasActive;
 
         public void SetUnityPlayerImplementation(IUnityPlayer unityPlayer)
         {
-            mUnityPlayer = unityPlayer;
             Debug.Log("Unity player " + unityPlayer.GetType().Name);
         }
 

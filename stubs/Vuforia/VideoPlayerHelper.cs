@@ -1,7 +1,7 @@
 // Stand-in for the AR SDK sample's native video player helper. It opens a local file (a URL, which
 // the phone's player would stream, opens the local copy that SetFilename named), and its position
-// runs with game time while playing until the video's length, read from the file's MP4 header
-// (60 seconds when the file has none). Each action prints a line.
+// runs with game time while playing until the video's length: 60 seconds for every video, as no
+// served or shipped video has a header that tells another. Each action prints a line.
 using System.IO;
 using UnityEngine;
 
@@ -25,12 +25,11 @@ namespace Vuforia
             ON_TEXTURE
         }
 
-        private const float DefaultLength = 60f;
+        private const float Length = 60f;
 
         private string mFilename;
         private string mFile;
         private MediaState mState = MediaState.NOT_READY;
-        private float mLength;
         private float mPosition;
         private float mPlayStartTime;
 
@@ -51,8 +50,7 @@ namespace Vuforia
                 Debug.Log("Video load failed " + Path.GetFileName(mFile));
                 return false;
             }
-            mLength = ReadLength(mFile);
-            mPosition = Mathf.Clamp(seekPosition, 0f, mLength);
+            mPosition = Mathf.Clamp(seekPosition, 0f, Length);
             mState = MediaState.READY;
             Debug.Log("Video load " + Path.GetFileName(mFile));
             if (playOnTextureImmediately)
@@ -100,7 +98,7 @@ namespace Vuforia
             Advance();
             if (seekPosition >= 0f)
             {
-                mPosition = Mathf.Clamp(seekPosition, 0f, mLength);
+                mPosition = Mathf.Clamp(seekPosition, 0f, Length);
             }
             mPlayStartTime = Time.time - mPosition;
             mState = MediaState.PLAYING;
@@ -127,9 +125,9 @@ namespace Vuforia
                 return false;
             }
             Advance();
-            mPosition = Mathf.Clamp(position, 0f, mLength);
+            mPosition = Mathf.Clamp(position, 0f, Length);
             mPlayStartTime = Time.time - mPosition;
-            if (mState == MediaState.REACHED_END && mPosition < mLength)
+            if (mState == MediaState.REACHED_END && mPosition < Length)
             {
                 mState = MediaState.PAUSED;
             }
@@ -150,49 +148,12 @@ namespace Vuforia
                 return;
             }
             mPosition = Time.time - mPlayStartTime;
-            if (mPosition >= mLength)
+            if (mPosition >= Length)
             {
-                mPosition = mLength;
+                mPosition = Length;
                 mState = MediaState.REACHED_END;
                 Debug.Log("Video end " + Path.GetFileName(mFile));
             }
-        }
-
-        // The movie header box (mvhd) holds the time scale and the duration.
-        private static float ReadLength(string file)
-        {
-            byte[] data = File.ReadAllBytes(file);
-            for (int i = 4; i + 4 <= data.Length; i++)
-            {
-                if (data[i] != 'm' || data[i + 1] != 'v' || data[i + 2] != 'h' || data[i + 3] != 'd')
-                {
-                    continue;
-                }
-                bool wide = data[i + 4] == 1;
-                int scaleAt = i + (wide ? 24 : 16);
-                if (scaleAt + (wide ? 12 : 8) > data.Length)
-                {
-                    break;
-                }
-                ulong scale = ReadBigEndian(data, scaleAt, 4);
-                ulong duration = ReadBigEndian(data, scaleAt + 4, wide ? 8 : 4);
-                if (scale > 0 && duration > 0)
-                {
-                    return (float)((double)duration / scale);
-                }
-                break;
-            }
-            return DefaultLength;
-        }
-
-        private static ulong ReadBigEndian(byte[] data, int offset, int count)
-        {
-            ulong value = 0;
-            for (int i = 0; i < count; i++)
-            {
-                value = (value << 8) | data[offset + i];
-            }
-            return value;
         }
     }
 }
