@@ -1,9 +1,9 @@
 /*
  * The video shown on an image target. run takes up m_path, the video's URL, and its file name;
  * StartDownload fetches it once into the Video folder, showing its progress on ConnectingText, and
- * VideoPlayer plays that local copy (a plain file path in m_path is played where it is). The target's handler sets the focus while the
- * target is in view and reads CurrentState to pause and unload the video once it is lost. With
- * repeat set, the video starts over when it reaches its end.
+ * VideoPlayer plays that local copy (a plain file path in m_path is played where it is). The target's
+ * handler sets the focus while the target is in view and reads CurrentState to pause and unload the
+ * video once it is lost.
  */
 using System.Collections;
 using System.IO;
@@ -46,15 +46,6 @@ public class VideoPlaybackBehaviour : MonoBehaviour
 	public bool IsFocusing
 	{
 		get { return mIsFocusing; }
-	}
-
-	void Update()
-	{
-		// Reading the state each frame also lets the player notice the end of the video.
-		if (CurrentState == VideoPlayerHelper.MediaState.REACHED_END && repeat)
-		{
-			VideoPlayer.Play(false, 0f);
-		}
 	}
 
 	/// <summary>
