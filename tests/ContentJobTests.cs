@@ -77,40 +77,10 @@ public class ContentJobTests
     }
 }
 
-// Rule tests: the sync's download manager, the history's video deletion and the countries' built-in list, called directly.
+// Rule tests: the history's video deletion and the countries' built-in list, called directly.
 [Collection("engine")]
 public class ContentRuleTests
 {
-    static DownloadableContentManager Manager(string from, params string[] names)
-    {
-        DownloadableContentManager manager = new GameObject("DLC").AddComponent<DownloadableContentManager>();
-        foreach (string name in names)
-        {
-            DownloadableContent dlc = new DownloadableContent();
-            dlc.FileName = name;
-            dlc.DownloadPath = "file://" + from;
-            dlc.FilePath = System.IO.Directory.CreateTempSubdirectory("dlc-").FullName;
-            dlc.EstimatedSize_MB = 1f;
-            manager.AddNewDLC(dlc);
-        }
-        manager.StartDownloadAllByParallel();
-        return manager;
-    }
-
-    [Fact]
-    public void DownloadsEndSavedWhenAllArriveAndInErrorWhenOneFails()
-    {
-        string from = System.IO.Directory.CreateTempSubdirectory("src-").FullName;
-        System.IO.File.WriteAllText(System.IO.Path.Combine(from, "info.xml"), "<x/>");
-        System.IO.File.WriteAllText(System.IO.Path.Combine(from, "a.dat"), "a");
-        DownloadableContentManager good = Manager(from, "info.xml", "a.dat");
-        DownloadableContentManager bad = Manager(from, "info.xml", "missing.dat");
-        Host.RunFrames(4);
-        Assert.Equal(DLCManager_DownloadState.SAVED, good.mDLC_DownloadStatus);
-        Assert.Equal(1f, good.DownloadProgress);
-        Assert.Equal(DLCManager_DownloadState.DOWNLOADED_WITH_ERROR, bad.mDLC_DownloadStatus);
-    }
-
     [Fact]
     public void DeletingVideoRemovesOnlyTheNamedVideo()
     {

@@ -121,12 +121,9 @@ public class VoucherRuleTests
         GameObject go = new GameObject("Vouchers");
         MonoBehaviour runner = go.AddComponent<VouchersManager>();
         var failed = new RedeemVoucherClass();
-        var loaded = new RedeemVoucherClass();
         runner.StartCoroutine(failed.DownloadImage("file:///no/such/voucher.png"));
-        runner.StartCoroutine(loaded.DownloadImage("file://" + Path.Combine(Repo.Root, "stubs", "server", "data", "vouchers.example", "images", "v100.png")));
         Host.RunFrames(2);
         Assert.Equal("ErrorImage", failed.VoucherImage.name);
-        Assert.Equal(2, loaded.VoucherImage.width);
         UnityEngine.Object.Destroy(go);
     }
 

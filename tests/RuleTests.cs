@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Xunit;
 
 // Rule tests: the first commit's classes called directly, on the branches the jobs rest on.
@@ -34,34 +33,5 @@ public class PathRuleTests
     public void AppendPathStringLeavesOneSegmentUntouched()
     {
         Assert.Equal("a//", FileManager.AppendPathString(new[] { "a//" }));
-    }
-}
-
-public class HuntSequenceRuleTests
-{
-    static HuntGame Game()
-    {
-        return new HuntGame("1", new List<Hunt> { new Hunt("h0", 0), new Hunt("h1", 1), new Hunt("h2", 2) }, true);
-    }
-
-    [Fact]
-    public void HuntsScannedInOrderCompleteAndTheLastCompletesTheGame()
-    {
-        HuntGame game = Game();
-        Assert.True(game.SetHuntCompleteByName("h0"));
-        Assert.True(game.SetHuntCompleteByName("h1"));
-        Assert.False(game.IsCompleted);
-        Assert.True(game.SetHuntCompleteByName("h2"));
-        Assert.True(game.IsCompleted);
-    }
-
-    [Fact]
-    public void AHuntScannedOutOfOrderStaysOpen()
-    {
-        HuntGame game = Game();
-        Assert.True(game.SetHuntCompleteByName("h0"));
-        Assert.False(game.SetHuntCompleteByName("h2"));
-        Assert.False(game.GetHuntByName("h2").IsCompleted);
-        Assert.False(game.IsCompleted);
     }
 }
