@@ -62,6 +62,13 @@ public class FbFriendsUI : MonoBehaviour
 		C1.onClick.AddListener(() => {LoadMoreClicked(button, url);});
 	}
 
+	private void CreateNoMoreFriendText()
+	{
+		GameObject button = Instantiate(m_NoMoreFriendText) as GameObject;
+		button.transform.SetParent(contentPanel);
+		ResetObjectSize (button);
+	}
+
 	void CallFacebookAppFriendsAPI()
 	{
 		mFbFriendsPageStatus = FbFriendsPageState.RETRIEVING;
@@ -103,9 +110,7 @@ public class FbFriendsUI : MonoBehaviour
 				}
 				else
 				{
-					GameObject noMore = Instantiate(m_NoMoreFriendText) as GameObject;
-					noMore.transform.SetParent(contentPanel);
-					ResetObjectSize (noMore);
+					CreateNoMoreFriendText();
 				}
 			}
 			else
@@ -182,9 +187,7 @@ public class FbFriendsUI : MonoBehaviour
 		catch (System.Exception e)
 		{
 			Debug.Log("No More Friend " + e.Message);
-			GameObject button = Instantiate(m_NoMoreFriendText) as GameObject;
-			button.transform.SetParent(contentPanel);
-			ResetObjectSize (button);
+			CreateNoMoreFriendText();
 		}
 	}
 }
