@@ -112,15 +112,15 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            Object copy = Cloner.Clone(original);
-            ((GameObject)copy).transform.position = position;
-            ((GameObject)copy).transform.rotation = rotation;
+            GameObject copy = Cloner.Clone(original);
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             return copy;
         }
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Cloner.Clone(original);
+            return (T)(Object)Cloner.Clone(original);
         }
 
         public static Object FindObjectOfType(Type type)
