@@ -36,6 +36,20 @@ public class ArJobTests
         player.InOrder("Unity player AndroidUnityPlayer", "Setting BehaviourComponentFactory", "travelar01.xml", "travelar02.xml", "Data set active travelar01.xml", "Initialized",
             "Trackable unlisted found", "Exception: NullReferenceException", "Camera: target brochure_video not in an active data set");
         Assert.Contains("Not Yet Initialized\nFirstInit Failed", new PlayerRun().Run("ver1", "frames 2"));
+
+        // A malformed number fails the first run; the retry goes on without loading the data sets again.
+        var broken = Synced();
+        string content = broken.File("info.xml");
+        System.IO.File.WriteAllText(content, System.IO.File.ReadAllText(content).Replace("<localposition>0,0.01,0", "<localposition>0,x,0"));
+        string output = broken.Run("ver1", "frames 3");
+        broken.InOrder("FirstInit Failed: The input string 'x'", "Initialized");
+        Assert.Single(output.Split('\n'), l => l.StartsWith("Succeed load data set") && l.EndsWith("travelar01.xml"));
+
+        // The XML's numbers read the same on a phone whose locale writes decimals with a comma.
+        var french = Synced();
+        french.Settings["LC_ALL"] = "fr_FR.UTF-8";
+        Assert.DoesNotContain("FirstInit Failed", french.Run("ver1", "frames 2"));
+        french.InOrder("Data set active travelar01.xml", "Initialized");
     }
 
     [Fact]

@@ -72,6 +72,8 @@ public sealed class PlayerRun
     public readonly string DataFolder = Directory.CreateTempSubdirectory("player-").FullName;
     public string Platform = "Android";
     public string Account;
+    /// <summary>More environment for this run, such as LC_ALL or another http_proxy.</summary>
+    public readonly Dictionary<string, string> Settings = new Dictionary<string, string>();
     public string Output { get; private set; }
 
     /// <summary>Runs the player from the scene with the commands, one a line; returns its output.</summary>
@@ -91,6 +93,10 @@ public sealed class PlayerRun
         if (Account != null)
         {
             info.Environment["FB_ACCOUNT"] = Path.Combine(Repo.Root, "stubs", "Facebook", Account);
+        }
+        foreach (var setting in Settings)
+        {
+            info.Environment[setting.Key] = setting.Value;
         }
         using Process process = Process.Start(info);
         var error = process.StandardError.ReadToEndAsync();

@@ -10,6 +10,7 @@
 using UnityEngine;
 using System.Xml;
 using System;
+using System.Globalization;
 
 using System.Collections;
 using System.Collections.Generic;
@@ -48,7 +49,7 @@ public class LoadSwapDb : MonoBehaviour {
 	void FirstInit()
 	{
 		// Any exception is logged and leaves mIsInitialized false. Update then calls FirstInit
-		// again next frame, and the whole sequence repeats, including both data set loads.
+		// again next frame; the data sets and their content are loaded by the first run only.
 		try {
 			ObjectTracker objectTracker = TrackerManager.Instance.GetTracker<ObjectTracker>();
 
@@ -66,14 +67,18 @@ public class LoadSwapDb : MonoBehaviour {
 			//get the content in xml and process it.
 			xmlread.Load(FileManager.ContentXMLFilePath);
 			
-			//load dataset xmls.
-			LoadDataSet(FileManager.Dataset01XMLFilePath, QCARUnity.StorageType.STORAGE_ABSOLUTE);
-			// LoadDataSet reports a missing or unloadable file through its return value and a log
-			// message; FirstInit continues either way.
-			LoadDataSet(FileManager.Dataset02XMLFilePath, QCARUnity.StorageType.STORAGE_ABSOLUTE);
-			// Runs after both loads, since it only builds content for targets that
-			// AttachContentToTrackables has already tagged.
-			AttachButtons();
+			//load dataset xmls, once: a retry after a later failure goes on with what was loaded.
+			if(!status2)
+			{
+				status2 = true;
+				LoadDataSet(FileManager.Dataset01XMLFilePath, QCARUnity.StorageType.STORAGE_ABSOLUTE);
+				// LoadDataSet reports a missing or unloadable file through its return value and a log
+				// message; FirstInit continues either way.
+				LoadDataSet(FileManager.Dataset02XMLFilePath, QCARUnity.StorageType.STORAGE_ABSOLUTE);
+				// Runs after both loads, since it only builds content for targets that
+				// AttachContentToTrackables has already tagged.
+				AttachButtons();
+			}
 			status= true;
 			
 			//store the dataset so that can be activated later
@@ -248,8 +253,8 @@ public class LoadSwapDb : MonoBehaviour {
 					test.transform.parent = tb.gameObject.transform;
 					string[] lp = Info.video.localposition.Split(',');
 					string[] ls = Info.video.localscale.Split(',');
-					test.transform.localPosition = new Vector3((float)Convert.ToDouble(lp[0]),(float)Convert.ToDouble(lp[1]),(float)Convert.ToDouble(lp[2]));
-					test.transform.localScale =  new Vector3((float)Convert.ToDouble(ls[0]),(float)Convert.ToDouble(ls[1]),(float)Convert.ToDouble(ls[2]));
+					test.transform.localPosition = new Vector3((float)Convert.ToDouble(lp[0], CultureInfo.InvariantCulture),(float)Convert.ToDouble(lp[1], CultureInfo.InvariantCulture),(float)Convert.ToDouble(lp[2], CultureInfo.InvariantCulture));
+					test.transform.localScale =  new Vector3((float)Convert.ToDouble(ls[0], CultureInfo.InvariantCulture),(float)Convert.ToDouble(ls[1], CultureInfo.InvariantCulture),(float)Convert.ToDouble(ls[2], CultureInfo.InvariantCulture));
 					// The same half-turn about Y is applied to every video, whatever the XML says.
 					test.transform.localRotation = Quaternion.Euler (0f, 180f, 0f); 
 
@@ -285,9 +290,9 @@ public class LoadSwapDb : MonoBehaviour {
 							// Unlike the video branch, the transform is stored on the handler
 							// rather than applied to the model here; rotation is read as Euler
 							// degrees x,y,z.
-							tEvental.localPosition = new Vector3((float)Convert.ToDouble(lp[0]),(float)Convert.ToDouble(lp[1]),(float)Convert.ToDouble(lp[2]));
-							tEvental.localScale = new Vector3((float)Convert.ToDouble(ls[0]),(float)Convert.ToDouble(ls[1]),(float)Convert.ToDouble(ls[2]));
-							tEvental.localRotation = Quaternion.Euler((float)Convert.ToDouble(lr[0]),(float)Convert.ToDouble(lr[1]),(float)Convert.ToDouble(lr[2]));
+							tEvental.localPosition = new Vector3((float)Convert.ToDouble(lp[0], CultureInfo.InvariantCulture),(float)Convert.ToDouble(lp[1], CultureInfo.InvariantCulture),(float)Convert.ToDouble(lp[2], CultureInfo.InvariantCulture));
+							tEvental.localScale = new Vector3((float)Convert.ToDouble(ls[0], CultureInfo.InvariantCulture),(float)Convert.ToDouble(ls[1], CultureInfo.InvariantCulture),(float)Convert.ToDouble(ls[2], CultureInfo.InvariantCulture));
+							tEvental.localRotation = Quaternion.Euler((float)Convert.ToDouble(lr[0], CultureInfo.InvariantCulture),(float)Convert.ToDouble(lr[1], CultureInfo.InvariantCulture),(float)Convert.ToDouble(lr[2], CultureInfo.InvariantCulture));
 							tEvental.AR3DObject = gameObj;
 						}
 					}
