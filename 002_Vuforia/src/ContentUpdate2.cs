@@ -133,6 +133,8 @@ public class ContentUpdate2 : MonoBehaviour {
 			if(mDLCManager.mDLC_DownloadStatus == DLCManager_DownloadState.DOWNLOADED) {
 				mDLC_ContentVersionTxt.SaveDownloadedFile();
 				mContentUpdateStatus = ContentUpdateState.SAVING_COPIED_CONTENT;
+			} else if(mDLCManager.mDLC_DownloadStatus == DLCManager_DownloadState.DOWNLOADED_WITH_ERROR) {
+				mContentUpdateStatus = ContentUpdateState.DOWNLOAD_ERROR;
 			}
 		} else if(mContentUpdateStatus == ContentUpdateState.SAVING_COPIED_CONTENT) {
 			if(mDLCManager.mDLC_DownloadStatus == DLCManager_DownloadState.SAVED) {	
