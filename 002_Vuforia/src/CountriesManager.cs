@@ -87,7 +87,7 @@ public class CountriesManager : MonoBehaviour {
 	}
 
 	private string ParseString(string targetstr) {
-		if(targetstr!=null)
+		if(targetstr!=null && targetstr.Length>=2)
 			return targetstr.Substring(1, targetstr.Length-2);
 		return "-";
 	}
