@@ -134,6 +134,14 @@ public class ArJobTests
         player.InOrder("Video play h00-hunt_wrong_clip.mp4", "Video play h02-hunt_second_clip.mp4", "Video play h03-hunt_final_clip.mp4", "scene FbLogin");
         Assert.Single(player.Output.Split('\n'), l => l == "scene FbLogin");
         Assert.StartsWith("{\"hunt_games\":[{\"id\":\"1\",\"is_completed\":\"True\"", System.IO.File.ReadAllText(player.File("playerdata.json")));
+
+        // A game not by sequence takes its last hunt first, and is not complete until every hunt is.
+        var anyOrder = Synced();
+        string games = anyOrder.File("huntgames.json");
+        System.IO.File.WriteAllText(games, System.IO.File.ReadAllText(games).Replace("\"by_sequence\":true", "\"by_sequence\":false"));
+        anyOrder.Run("ver1", "frames 2", "found Marker03", "frames 4");
+        anyOrder.InOrder("Video play h03-hunt_final_clip.mp4");
+        Assert.StartsWith("{\"hunt_games\":[{\"id\":\"1\",\"is_completed\":\"False\"", System.IO.File.ReadAllText(anyOrder.File("playerdata.json")));
     }
 
     [Fact]

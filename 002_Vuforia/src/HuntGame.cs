@@ -1,7 +1,8 @@
 /*
  * Represents one scavenger hunt game: hunts ordered by their Sequence numbers, a completion flag
- * and prize vouchers. A scan completes a hunt only when its sequence is 0 or the hunt one sequence
- * lower is already completed. Completing the hunt with the highest sequence completes the game.
+ * and prize vouchers. In a game by sequence a scan completes a hunt only when its sequence is 0 or
+ * the hunt one sequence lower is already completed, and completing the hunt with the highest sequence
+ * completes the game; in any other game a scan completes its hunt, and the last hunt left completes it.
  */
 using System.Collections.Generic;
 
@@ -63,7 +64,7 @@ public class HuntGame {
 	public bool SetHuntCompleteByName( string name ) {
 		Hunt h = GetHuntByName( name );
 		if (h!=null){			
-			if (h.Sequence>0)
+			if (BySequence && h.Sequence>0)
 			{
 				// Sequences must run without gaps from 0: with hunts 0, 1 and 2, scanning the
 				// sequence-2 marker before sequence 1 is completed returns false. A gap makes Find
@@ -81,7 +82,7 @@ public class HuntGame {
 			else
 			{
 				h.Complete();
-				if (IsLastHunt(h))
+				if (BySequence ? IsLastHunt(h) : Hunts.TrueForAll(i => i.IsCompleted))
 					IsCompleted =true;
 				return true;
 			}
