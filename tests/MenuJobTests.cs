@@ -106,6 +106,14 @@ public class EngineRuleTests
         Assert.False(LoadingManager.IsShowing);
     }
 
+    [Fact]
+    public void LoadingScreenGoesOnToTheArSceneWithItsTexturesUnassigned()
+    {
+        Host.RegisterScene("ver1", 3, () => { });
+        new GameObject("LoadingScreen").AddComponent<LoadingScreenUI>();
+        Assert.Contains("scene ver1", Printed(() => Host.RunFrames(1)));
+    }
+
     [Theory]
     [InlineData("Android", "Android")]
     [InlineData("IPhonePlayer", "Ios Plugin Initializing")]

@@ -92,16 +92,20 @@ public class LoadingScreenUI : MonoBehaviour {
 			loadingBarY = -(screenHeight/2) - yOffset;
 		}
 
-		titleBar.pixelInset = new Rect(titleBarX, titleBarY, titleBarWidth + widthOffset, titleBarHeight);
-		screenTitle.pixelInset = new Rect(screenTitleX, screenTitleY, screenTitleWidth + widthOffset, screenTitleHeight);
+		if(titleBar != null)
+			titleBar.pixelInset = new Rect(titleBarX, titleBarY, titleBarWidth + widthOffset, titleBarHeight);
+		if(screenTitle != null)
+			screenTitle.pixelInset = new Rect(screenTitleX, screenTitleY, screenTitleWidth + widthOffset, screenTitleHeight);
 
 		if(background != null)
 		{
 			background.pixelInset = new Rect(-screenWidth/2, -screenHeight/2, screenWidth, screenHeight);
 		}
 
-		instruction.pixelInset = new Rect(instructionX, instructionY, instructionWidth, instructionHeight);
-		loadingBar.pixelInset = new Rect(loadingBarX, loadingBarY, loadingBarWidth + widthOffset, loadingBarHeight);
+		if(instruction != null)
+			instruction.pixelInset = new Rect(instructionX, instructionY, instructionWidth, instructionHeight);
+		if(loadingBar != null)
+			loadingBar.pixelInset = new Rect(loadingBarX, loadingBarY, loadingBarWidth + widthOffset, loadingBarHeight);
 
 		Application.LoadLevel("ver1");
 	}
