@@ -36,6 +36,12 @@ public class FacebookJobTests
             .Concat(new[] { "key escape", "frames 2" }).Concat(signIn).Concat(new[] { "click Main Menu" }).ToArray());
         player.InOrder("scene FbError", "scene FbLogin", "scene FbError", "scene FbLogin", "scene FbError", "scene mymain");
         Assert.False(File.Exists(player.File("facebook_session.txt")));
+
+        // Scene 5 signs the same account in without its e-mail and goes on to Redeem.
+        var sceneFive = new PlayerRun { Account = "account-declined.json" };
+        sceneFive.Run("5", "frames 2", "click RedeemFBLoginButton", "frames 3", "screen", "click RedeemContinueButton", "frames 3");
+        sceneFive.InOrder("Login as Casey Declined", "WWW Ok!: {\"code\":200}", "scene Redeem");
+        Assert.DoesNotContain("Exception", sceneFive.Output);
     }
 
     [Fact]

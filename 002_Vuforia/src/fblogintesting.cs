@@ -22,9 +22,9 @@ public class fblogintesting : MonoBehaviour
     private Rect FBfirstnameRect;
     private Rect FBlastnameRect;
     private Rect FBemailRect;
-    private string userFirstname;
-    private string userLastname;
-    private string userEmail;
+    private string userFirstname = string.Empty;
+    private string userLastname = string.Empty;
+    private string userEmail = string.Empty;
 
     private Rect BackgroundRect;
     private Rect BackButtonRect;
@@ -40,7 +40,7 @@ public class fblogintesting : MonoBehaviour
     private string fbname = null;
 
     //userinfo for server
-    public string userID;
+    public string userID = string.Empty;
     private Texture2D UserImg;
 
     //background image
@@ -584,7 +584,7 @@ public class fblogintesting : MonoBehaviour
 			IDictionary dict1 = Json.Deserialize(result.Text) as IDictionary;
 
 
-			userEmail = dict1["email"].ToString();
+			userEmail = (dict1["email"] ?? string.Empty).ToString();
 
 		}
 	}
