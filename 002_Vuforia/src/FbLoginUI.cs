@@ -289,6 +289,8 @@ public class FbLoginUI : MonoBehaviour
 		else 
 		{
 			Debug.Log("Send cydeVik API Error: "+ www.error);
+			LoadingShown = false;
+			toasttt.call("An error occurred, please try again later.");
 		}
     }
 
