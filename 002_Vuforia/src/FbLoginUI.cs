@@ -277,7 +277,7 @@ public class FbLoginUI : MonoBehaviour
 		form.AddField("lastname", userLastname);
 		form.AddField("email", userEmail);
 		form.AddField("token", string.Empty);
-		WWW www = new WWW("http://redeem-service.example/api/v1/check", form);
+		WWW www = new WWW("https://redeem-service.example/api/v1/check", form);
 		yield return www;
 		
 		if (www.error == null) 
