@@ -29,8 +29,10 @@ public class NativePluginManager : MonoBehaviour {
     /// </summary>
     public static void Initialize()
     {
-        // Later calls do nothing, so the platform check and plugin Initialize run only once.
-        if (nativePlugin == null)
+        // Later calls do nothing, so the platform check and plugin Initialize run only once. The
+        // plugin is made with new and attached to no object, which the engine's == null counts as
+        // null, so the reference itself is checked.
+        if (ReferenceEquals(nativePlugin, null))
         {
             if (Application.platform == RuntimePlatform.Android)
             {
