@@ -289,5 +289,7 @@ public class FacebookShare : MonoBehaviour {
 		byte[] bytes = texture_ok.EncodeToPNG();
 		string path = Application.persistentDataPath + "/fbscreenshot.png";
 		System.IO.File.WriteAllBytes(path, bytes);
+		Destroy(texture);
+		Destroy(texture_ok);
 	}
 }
