@@ -184,5 +184,8 @@ public class EngineRuleTests
         var images = pagination.GetComponentsInChildren<UnityEngine.UI.Image>();
         Assert.Equal(3, images.Length);
         Assert.Equal(new[] { false, true, false }, images.Select(i => i.sprite == pagination.SelectedSprite).ToArray());
+        pagination.Setup(2, 0);
+        Host.RunFrames(1);
+        Assert.Equal(2, pagination.GetComponentsInChildren<UnityEngine.UI.Image>().Length);
     }
 }

@@ -55,6 +55,14 @@ public class Pagination : MonoBehaviour {
         mTotalPage = totalPage;
         mCurrentPage = currentPage;
 
+        // The indicators of an earlier Setup go, so only the new ones stand.
+        if (mPaginationImages != null)
+        {
+            foreach (Image old in mPaginationImages)
+            {
+                Destroy(old.gameObject);
+            }
+        }
         mPaginationImages = new List<Image>();
 
         for (int i=0; i<mTotalPage; i++)
