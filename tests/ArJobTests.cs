@@ -148,8 +148,9 @@ public class ArJobTests
     public void PhotoIsCapturedSavedToTheGalleryOrCancelled()
     {
         var player = Synced();
-        player.Run("ver1", "frames 2", "tap PhotoButton", "frames 2", "screen", "click Save to Gallery", "click Cancel", "key escape");
-        player.InOrder("screen Label: Photo Captured", "screen Button: Save to Gallery", "Gallery saved", "scene mymain");
+        player.Run("ver1", "frames 2", "tap PhotoButton", "frames 2", "screen", "click Save to Gallery", "frames 2", "screen", "click OK",
+            "tap PhotoButton", "frames 2", "click Cancel", "key escape");
+        player.InOrder("screen Label: Photo Captured", "screen Button: Save to Gallery", "Gallery saved", "screen Label: Photo Saved", "scene mymain");
         Assert.True(System.IO.File.Exists(player.File("Gallery/Evvato/Evvato_1.png")));
         Assert.False(System.IO.File.Exists(player.File("fbscreenshot.png")));
     }

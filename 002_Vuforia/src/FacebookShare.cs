@@ -191,6 +191,7 @@ public class FacebookShare : MonoBehaviour {
 		if( GUI.Button(new Rect(30, 100f, 400, 60), "Save to Gallery", mGUISkin.button) )
 		{
 			StartCoroutine(ScreenshotManager.Save("Evvato", "Evvato" ,true) ); 
+			mPageState = FacebookShareStatus.PHOTO_SAVED;
 		}
 
 		if( GUI.Button(new Rect(30, 200f, 400, 60), "Cancel", mGUISkin.button) )
