@@ -140,7 +140,7 @@ public class FileManager
 
     public static string AppVersionFileName
     {
-        get { return mAndroidAppVersionFileName; }
+        get { return Application.platform == RuntimePlatform.IPhonePlayer ? mIOSAppVersionFileName : mAndroidAppVersionFileName; }
     }
 
     public static string ContentVersionFileName
