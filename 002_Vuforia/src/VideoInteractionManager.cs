@@ -141,7 +141,7 @@ using Vuforia;
 		{
 			mCurrentVideoID = 0;
 		}
-		if (mVideo.VideoPlayer != null) 
+		if (mVideo != null && mVideo.VideoPlayer != null) 
 		{
         	mVideo.VideoPlayer.SeekTo(0);
 		}
