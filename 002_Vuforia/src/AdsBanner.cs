@@ -255,6 +255,8 @@ public class AdsBanner : MonoBehaviour
                 DownloadImage();
             }
         }
+
+        www.Dispose();
     }
 
     // This method does the changing of the banner ( do not change unless u know the code )

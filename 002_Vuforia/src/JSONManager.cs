@@ -50,6 +50,8 @@ public class JSONManager : MonoBehaviour
             
             _callback.Invoke(www.text);
         }
+
+        www.Dispose();
     }
 
     public static void SaveJson(string _fileName, string _jsonStr)
