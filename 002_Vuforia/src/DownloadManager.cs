@@ -57,6 +57,7 @@ public class DownloadManager : MonoBehaviour {
 		{
 			Debug.Log("EvvatoDebug: Json Parse Error");
 			Application.LoadLevel("main");
+			return;
 		} 
 
 		if( mSelectedCountry.GetOfflineVideoCount() > 0 )
