@@ -126,7 +126,7 @@ public class TrackableEventHandler : MonoBehaviour, ITrackableEventHandler
                 ani.gameObject.transform.localRotation = localRotation;
             }
         }
-        else if( URL != null)
+        else if( !string.IsNullOrEmpty(URL))
         {
             Application.OpenURL(URL);
         }
