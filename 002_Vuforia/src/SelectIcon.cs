@@ -20,6 +20,7 @@ public class SelectIcon : MonoBehaviour {
 
 				if(pngBytes == null || !texture.LoadImage(pngBytes))
 				{
+					Destroy(texture);
 					texture = Resources.Load("Icon/"+"evvato_button_02") as Texture2D;;
 				}
 			}
