@@ -29,9 +29,9 @@ public class FacebookJobTests
         // With the server out of reach, Continue takes the loading screen down again and says so.
         var unreachable = new PlayerRun();
         unreachable.Settings["http_proxy"] = "http://127.0.0.1:1";
-        string output = unreachable.Run("FbLogin", "frames 2", "click RedeemFBLoginButton", "frames 3", "click Continue", "frames 3", "screen");
+        unreachable.Run("FbLogin", "frames 2", "click RedeemFBLoginButton", "frames 3", "click Continue", "frames 3", "screen");
         unreachable.InOrder("Send cydeVik API Error", "screen Label: An error occurred, please try again later.");
-        Assert.DoesNotContain("Label: Loading", output.Substring(output.IndexOf("Send cydeVik API Error")));
+        Assert.DoesNotContain("Label: Loading", unreachable.After("Send cydeVik API Error"));
     }
 
     [Fact]
