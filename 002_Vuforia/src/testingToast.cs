@@ -2,7 +2,8 @@
  * Shows a short toast near the bottom of the screen for three seconds. Start loads the skin and
  * background texture from Resources, sizes the rectangles from the screen, and keeps the object
  * alive across scene loads. call sets shown, stops the timer of an earlier toast, starts a
- * three-second coroutine that clears it, and stores the text. OnGUI draws that text every frame while shown is true.
+ * three-second coroutine that clears it, and stores the text. OnGUI draws that text every frame
+ * while shown is true.
  */
 using UnityEngine;
 using System.Collections;
