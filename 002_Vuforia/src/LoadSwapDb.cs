@@ -21,7 +21,7 @@ public class LoadSwapDb : MonoBehaviour {
 	/// Data sets reported by the tracker, in enumeration order; index 0 is the one activated at
 	/// startup.
 	/// </summary>
-	private DataSet[] dada;
+	private DataSet[] mDataSets;
 	private bool dataset1 = false;
 	private bool dataset2 = false;
 	/// <summary>
@@ -30,7 +30,7 @@ public class LoadSwapDb : MonoBehaviour {
 	/// </summary>
 	public static XmlDocument xmlread = null;
 	bool status;
-	bool status2;
+	bool mDataSetsLoaded;
 	static int number=0;
 	int counter = 0;
 	string[] datasetname;
@@ -59,7 +59,7 @@ public class LoadSwapDb : MonoBehaviour {
 			// Two slots only: the loop below expects at most two data sets, and a third would
 			// index past the end and throw into the catch.
 			datasetname = new string[2];
-			dada = new DataSet[2];
+			mDataSets = new DataSet[2];
 			LoadSwapDb.number = 0;
 			
 			xmlread = new XmlDocument();
@@ -68,9 +68,9 @@ public class LoadSwapDb : MonoBehaviour {
 			xmlread.Load(FileManager.ContentXMLFilePath);
 			
 			//load dataset xmls, once: a retry after a later failure goes on with what was loaded.
-			if(!status2)
+			if(!mDataSetsLoaded)
 			{
-				status2 = true;
+				mDataSetsLoaded = true;
 				LoadDataSet(FileManager.Dataset01XMLFilePath, QCARUnity.StorageType.STORAGE_ABSOLUTE);
 				// LoadDataSet reports a missing or unloadable file through its return value and a log
 				// message; FirstInit continues either way.
@@ -86,19 +86,19 @@ public class LoadSwapDb : MonoBehaviour {
 			foreach (DataSet data in datasets)
 			{
 				
-				dada[i] = data;
+				mDataSets[i] = data;
 				
 				// Both branches store the last '/'-separated part of the path, so a path ending in
 				// "/Set01.xml" gives "Set01.xml".
 				if(i==0)
 				{
-					string[] strh = data.Path.Split('/');
-					datasetname[i] = strh[strh.Length-1];
+					string[] pathParts = data.Path.Split('/');
+					datasetname[i] = pathParts[pathParts.Length-1];
 				}
 				if(i==1)
 				{
-					string[] strh = data.Path.Split('/');
-					datasetname[i] = strh[strh.Length-1];
+					string[] pathParts = data.Path.Split('/');
+					datasetname[i] = pathParts[pathParts.Length-1];
 				}
 			
 				
@@ -108,7 +108,7 @@ public class LoadSwapDb : MonoBehaviour {
 			//init to the first dataset.
 			mIsInitialized = true;
 			// Activates only the first enumerated data set; any other loaded set stays inactive.
-			activate(dada[0]);
+			activate(mDataSets[0]);
 			dataset1 = true;
 			Debug.Log ("Initialized");
 			
@@ -249,18 +249,18 @@ public class LoadSwapDb : MonoBehaviour {
 				if(Info.video.Path != null)
 				{
 					Debug.Log(Info.video.Path);
-					GameObject test = (GameObject)UnityEngine.Object.Instantiate(video, new Vector3(0,0,0), Quaternion.identity);
-					test.transform.parent = tb.gameObject.transform;
+					GameObject videoObject = (GameObject)UnityEngine.Object.Instantiate(video, new Vector3(0,0,0), Quaternion.identity);
+					videoObject.transform.parent = tb.gameObject.transform;
 					string[] lp = Info.video.localposition.Split(',');
 					string[] ls = Info.video.localscale.Split(',');
-					test.transform.localPosition = new Vector3((float)Convert.ToDouble(lp[0], CultureInfo.InvariantCulture),(float)Convert.ToDouble(lp[1], CultureInfo.InvariantCulture),(float)Convert.ToDouble(lp[2], CultureInfo.InvariantCulture));
-					test.transform.localScale =  new Vector3((float)Convert.ToDouble(ls[0], CultureInfo.InvariantCulture),(float)Convert.ToDouble(ls[1], CultureInfo.InvariantCulture),(float)Convert.ToDouble(ls[2], CultureInfo.InvariantCulture));
+					videoObject.transform.localPosition = new Vector3((float)Convert.ToDouble(lp[0], CultureInfo.InvariantCulture),(float)Convert.ToDouble(lp[1], CultureInfo.InvariantCulture),(float)Convert.ToDouble(lp[2], CultureInfo.InvariantCulture));
+					videoObject.transform.localScale =  new Vector3((float)Convert.ToDouble(ls[0], CultureInfo.InvariantCulture),(float)Convert.ToDouble(ls[1], CultureInfo.InvariantCulture),(float)Convert.ToDouble(ls[2], CultureInfo.InvariantCulture));
 					// The same half-turn about Y is applied to every video, whatever the XML says.
-					test.transform.localRotation = Quaternion.Euler (0f, 180f, 0f); 
+					videoObject.transform.localRotation = Quaternion.Euler (0f, 180f, 0f); 
 
-					test.GetComponent<VideoPlaybackBehaviour>().m_path = Info.video.Path;
-					test.gameObject.SetActive(true);
-					test.GetComponent<VideoPlaybackBehaviour>().gameObject.SetActive(true);
+					videoObject.GetComponent<VideoPlaybackBehaviour>().m_path = Info.video.Path;
+					videoObject.gameObject.SetActive(true);
+					videoObject.GetComponent<VideoPlaybackBehaviour>().gameObject.SetActive(true);
 				}else if(Info.modelObject.name != null)
 				{
 					// Disables the video handler added in AttachContentToTrackables, so only the
@@ -280,20 +280,20 @@ public class LoadSwapDb : MonoBehaviour {
 							// The scene object itself is moved under the target, so a model name
 							// shared by two targets ends up under the last one processed.
 							gameObj.transform.SetParent(tb.gameObject.transform);
-							TrackableEventHandler tEvental  = tb.gameObject.AddComponent<TrackableEventHandler> ();
+							TrackableEventHandler modelHandler  = tb.gameObject.AddComponent<TrackableEventHandler> ();
 							// The model must carry ReadyForAudio, whose FoundAudio is passed to
 							// the handler.
-							tEvental.mFoundAudio = gameObj.GetComponent<ReadyForAudio>().FoundAudio;
+							modelHandler.mFoundAudio = gameObj.GetComponent<ReadyForAudio>().FoundAudio;
 							string[] lp = Info.modelObject.localposition.Split(',');
 							string [] ls = Info.modelObject.localscale.Split(',');
 							string [] lr = Info.modelObject.localrotation.Split(',');
 							// Unlike the video branch, the transform is stored on the handler
 							// rather than applied to the model here; rotation is read as Euler
 							// degrees x,y,z.
-							tEvental.localPosition = new Vector3((float)Convert.ToDouble(lp[0], CultureInfo.InvariantCulture),(float)Convert.ToDouble(lp[1], CultureInfo.InvariantCulture),(float)Convert.ToDouble(lp[2], CultureInfo.InvariantCulture));
-							tEvental.localScale = new Vector3((float)Convert.ToDouble(ls[0], CultureInfo.InvariantCulture),(float)Convert.ToDouble(ls[1], CultureInfo.InvariantCulture),(float)Convert.ToDouble(ls[2], CultureInfo.InvariantCulture));
-							tEvental.localRotation = Quaternion.Euler((float)Convert.ToDouble(lr[0], CultureInfo.InvariantCulture),(float)Convert.ToDouble(lr[1], CultureInfo.InvariantCulture),(float)Convert.ToDouble(lr[2], CultureInfo.InvariantCulture));
-							tEvental.AR3DObject = gameObj;
+							modelHandler.localPosition = new Vector3((float)Convert.ToDouble(lp[0], CultureInfo.InvariantCulture),(float)Convert.ToDouble(lp[1], CultureInfo.InvariantCulture),(float)Convert.ToDouble(lp[2], CultureInfo.InvariantCulture));
+							modelHandler.localScale = new Vector3((float)Convert.ToDouble(ls[0], CultureInfo.InvariantCulture),(float)Convert.ToDouble(ls[1], CultureInfo.InvariantCulture),(float)Convert.ToDouble(ls[2], CultureInfo.InvariantCulture));
+							modelHandler.localRotation = Quaternion.Euler((float)Convert.ToDouble(lr[0], CultureInfo.InvariantCulture),(float)Convert.ToDouble(lr[1], CultureInfo.InvariantCulture),(float)Convert.ToDouble(lr[2], CultureInfo.InvariantCulture));
+							modelHandler.AR3DObject = gameObj;
 						}
 					}
 
@@ -303,8 +303,8 @@ public class LoadSwapDb : MonoBehaviour {
 					t.enabled = false;
 					// A URL target gets a TrackableEventHandler carrying the URL, again with the
 					// video handler disabled.
-					TrackableEventHandler tEvent  = tb.gameObject.AddComponent<TrackableEventHandler> ();
-					tEvent.URL = Info.URL;
+					TrackableEventHandler urlHandler  = tb.gameObject.AddComponent<TrackableEventHandler> ();
+					urlHandler.URL = Info.URL;
 				}
 
 
@@ -464,10 +464,10 @@ public class LoadSwapDb : MonoBehaviour {
 		objectTracker.Stop();  // stop tracker so that we can change the active dataset
 
 
-		bool astatus2 = objectTracker.DeactivateDataSet(dataSet);
+		bool deactivated = objectTracker.DeactivateDataSet(dataSet);
 		objectTracker.Start(); // start tracker so that the dataset can be detected.
 		
-		return astatus2;
+		return deactivated;
 	}
 	
 }
