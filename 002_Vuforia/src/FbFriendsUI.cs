@@ -54,7 +54,7 @@ public class FbFriendsUI : MonoBehaviour
 
 	private void CreateLoadMoreButton(string url)
 	{
-		GameObject button = Instantiate(m_LoadMoreButton) as GameObject;
+		GameObject button = Instantiate(m_LoadMoreButton);
 		button.transform.SetParent(contentPanel);
 		ResetObjectSize (button);
 
@@ -64,7 +64,7 @@ public class FbFriendsUI : MonoBehaviour
 
 	private void CreateNoMoreFriendText()
 	{
-		GameObject button = Instantiate(m_NoMoreFriendText) as GameObject;
+		GameObject button = Instantiate(m_NoMoreFriendText);
 		button.transform.SetParent(contentPanel);
 		ResetObjectSize (button);
 	}
@@ -129,7 +129,7 @@ public class FbFriendsUI : MonoBehaviour
 	
 	void AddNewFriend(System.Object id, System.Object name)
 	{
-		GameObject button = Instantiate(friendListButton) as GameObject;
+		GameObject button = Instantiate(friendListButton);
 		FriendListButton friendButton = button.GetComponent<FriendListButton> ();
 		friendButton.nameLabel.text = name.ToString();
 		button.transform.SetParent (contentPanel);

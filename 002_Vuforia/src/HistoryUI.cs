@@ -62,7 +62,7 @@ public class HistoryUI : MonoBehaviour
 	private void AddVideoField(string videoFullName)
 	{
 		// Instantiate model
-		GameObject videoObj = Instantiate(m_VideoFieldObject) as GameObject;
+		GameObject videoObj = Instantiate(m_VideoFieldObject);
 		HistoryVideo video = videoObj.GetComponent<HistoryVideo>();
 		video.VideoLabel.text = GetShortVideoLabel(videoFullName);
         video.VideoURL = FileManager.AppendPathString(FileManager.VideoFolderPath, videoFullName);

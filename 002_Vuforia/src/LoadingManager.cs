@@ -44,7 +44,7 @@ public class LoadingManager : MonoBehaviour {
     /// </summary>
     public static void Show()
     {
-        LoadedObject = GameObject.Instantiate(LoadingPrefab) as GameObject;
+        LoadedObject = GameObject.Instantiate(LoadingPrefab);
         GameObject canvas = GameObject.Find("Canvas");
         if (canvas != null)
         {

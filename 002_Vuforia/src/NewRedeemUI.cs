@@ -206,7 +206,7 @@ public class NewRedeemUI : MonoBehaviour
 
 				if(mVouchersManager.GetVoucherPublish(i) == "Valid" || HuntManager.IsPrizeValidByVoucherId(mVouchersManager.GetVoucherCode(i)))
 				{
-					GameObject vc = (GameObject) Instantiate(mVoucherListButton);
+					GameObject vc = Instantiate(mVoucherListButton);
 					VoucherListButton mc = vc.GetComponent<VoucherListButton>();
 					mc.title.text = mVouchersManager.GetVoucherTitle (i).ToString ();
 					mc.description.text = mVouchersManager.GetVoucherDescription (i).ToString ();

@@ -67,7 +67,7 @@ public class Pagination : MonoBehaviour {
 
         for (int i=0; i<mTotalPage; i++)
         {
-            GameObject go = GameObject.Instantiate(PaginationIndigator) as GameObject;
+            GameObject go = GameObject.Instantiate(PaginationIndigator);
             // The copies become children in creation order, so image i stands for page i.
             go.transform.SetParent(this.gameObject.transform);
             Helper.ResetObjectSize(go);
