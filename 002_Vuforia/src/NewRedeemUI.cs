@@ -154,7 +154,6 @@ public class NewRedeemUI : MonoBehaviour
 	{
 		mLoadingView.SetActive (true);
 		string image = FileManager.AppendPathString ("http://vouchers.example/", mVouchersManager.GetVoucherImageURL (selectedVoucherListButton.index));
-		string link = "http://downloads.example/download.html";
 		FB.Feed (
 			link: "http://promo.example",
 			linkName: mVouchersManager.GetVoucherTitle(selectedVoucherListButton.index),
@@ -194,7 +193,7 @@ public class NewRedeemUI : MonoBehaviour
 
 		//Check if okay
 		if (downloadJSON.error == null) {
-			LoadJSONEnumerator (downloadJSON.data);
+			LoadJSON (downloadJSON.data);
 		}
 	}
 
@@ -206,19 +205,19 @@ public class NewRedeemUI : MonoBehaviour
 
 				if(mVouchersManager.GetVoucherPublish(i) == "Valid" || HuntManager.IsPrizeValidByVoucherId(mVouchersManager.GetVoucherCode(i)))
 				{
-					GameObject vc = Instantiate(mVoucherListButton);
-					VoucherListButton mc = vc.GetComponent<VoucherListButton>();
-					mc.title.text = mVouchersManager.GetVoucherTitle (i).ToString ();
-					mc.description.text = mVouchersManager.GetVoucherDescription (i).ToString ();
-					mc.id = mVouchersManager.GetVoucherCode (i);
-					mc.index = i;
-					mc.date = mVouchersManager.GetVoucherExpiryDate (i);
-					CheckVoucherStatus (mc);
-					vc.transform.SetParent (mVoucherListContentPanel.transform);
+					GameObject voucherObject = Instantiate(mVoucherListButton);
+					VoucherListButton voucherButton = voucherObject.GetComponent<VoucherListButton>();
+					voucherButton.title.text = mVouchersManager.GetVoucherTitle (i).ToString ();
+					voucherButton.description.text = mVouchersManager.GetVoucherDescription (i).ToString ();
+					voucherButton.id = mVouchersManager.GetVoucherCode (i);
+					voucherButton.index = i;
+					voucherButton.date = mVouchersManager.GetVoucherExpiryDate (i);
+					CheckVoucherStatus (voucherButton);
+					voucherObject.transform.SetParent (mVoucherListContentPanel.transform);
 		
-					ResetObjectSize (vc);
+					ResetObjectSize (voucherObject);
 					string imageURL = FileManager.AppendPathString ("http://vouchers.example/", mVouchersManager.GetVoucherImageURL (i));
-					StartCoroutine (LoadVoucherImage(mc.image, imageURL));
+					StartCoroutine (LoadVoucherImage(voucherButton.image, imageURL));
 					isEmptyList = false;
 				}
 		}
@@ -253,8 +252,8 @@ public class NewRedeemUI : MonoBehaviour
 		if (www.error == null)
 		{
 			Debug.Log("WWW Get redeem voucher Ok!: " + www.text);
-			JsonData jsonvale = JsonMapper.ToObject(www.text);
-			string code = jsonvale["code"].ToString();
+			JsonData jsonValue = JsonMapper.ToObject(www.text);
+			string code = jsonValue["code"].ToString();
 			if(code == "200")
 			{
 				LoadingShown = false;
@@ -286,7 +285,7 @@ public class NewRedeemUI : MonoBehaviour
 		mLoadingView.SetActive (false);
 	}
 
-	private void LoadJSONEnumerator(string jsonText ) 
+	private void LoadJSON(string jsonText ) 
 	{
 		status = RedeemStatus.PARSING_JSON;
 		
