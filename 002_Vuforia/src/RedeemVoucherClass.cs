@@ -16,7 +16,7 @@ public class RedeemVoucherClass
 	private Rect mVoucherImageRect;
 	private Rect mVoucherTitleLabelRect;
 	private Rect mVoucherLabelRect;
-	private Rect mVoucherCodeLabel;
+	private Rect mVoucherCodeLabelRect;
 	private Rect mVoucherValidDateLabelRect;
 	private Rect mVoucherRedeemedBackgroundRect;
 	private Rect mVoucherRedeemedRect;
@@ -49,8 +49,8 @@ public class RedeemVoucherClass
 
 	public Rect VoucherCodeLabelRect
 	{
-		set { mVoucherCodeLabel = value; }
-		get { return mVoucherCodeLabel; }		
+		set { mVoucherCodeLabelRect = value; }
+		get { return mVoucherCodeLabelRect; }		
 	}
 
 	public Rect VoucherValidDateLabelRect
