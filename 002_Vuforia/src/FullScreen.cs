@@ -12,7 +12,7 @@ public class FullScreen : MonoBehaviour
 	{ 
 		float titleBarHeight = Screen.width*3/20;//60 pixels downloaded picture size
 
-		screenFrame = (GUITexture) GetComponent<GUITexture>(); //reference to GUITexture	
+		screenFrame = GetComponent<GUITexture>(); //reference to GUITexture	
 		screenFrame.pixelInset = new Rect(-Screen.width/2,-Screen.height/2+titleBarHeight,Screen.width,Screen.height-titleBarHeight);
 	}
 	 
