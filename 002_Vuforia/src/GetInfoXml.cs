@@ -84,7 +84,7 @@ public class GetInfoXml : MonoBehaviour
 	/// Static, so records outlive scene loads and are shared by all instances; nothing here removes
 	/// an entry.
 	/// </summary>
-	private static Dictionary<string,information> mydictionary = new Dictionary<string,information>();
+	private static Dictionary<string,information> infoByTrackableName = new Dictionary<string,information>();
 
 	/// <summary>
 	/// On a miss TryGetValue leaves myinfo at its default, so callers get false flags, null strings
@@ -93,7 +93,7 @@ public class GetInfoXml : MonoBehaviour
 	public static information getinfo(string trackablename)
 	{
 		information myinfo;
-		if (mydictionary.TryGetValue(trackablename,out myinfo))
+		if (infoByTrackableName.TryGetValue(trackablename,out myinfo))
 		{
 			return myinfo;
 		}
@@ -102,26 +102,25 @@ public class GetInfoXml : MonoBehaviour
 	
 	public void run() 
 	{
-			int x = 0;
 			// Reads the already loaded document on each call, so LoadSwapDb.xmlread must be set
 			// before run, or this line throws.
 			nodes = LoadSwapDb.xmlread.GetElementsByTagName("resource");
 			foreach (XmlNode node in nodes) 
 			{
-				foreach (XmlNode chid in node.ChildNodes)
+				foreach (XmlNode child in node.ChildNodes)
 				{
 					// Any attribute of the child, whatever its name, can carry the trackable name.
 					// Attributes is null for text or comment nodes, so every child of a resource
 					// is expected to be an element.
-					for (int i = 0 ;i < chid.Attributes.Count ;i ++ )
+					for (int i = 0 ;i < child.Attributes.Count ;i ++ )
 					{
 
-						if (chid.Attributes[i].Value == this.GetComponent<Vuforia.TrackableBehaviour>().TrackableName)
+						if (child.Attributes[i].Value == this.GetComponent<Vuforia.TrackableBehaviour>().TrackableName)
 						{
 							// Skips a name already cached by an earlier run or by a second
 							// matching attribute on the same element, since Dictionary.Add throws
 							// on a duplicate key.
-							if (!mydictionary.ContainsKey (chid.Attributes[i].Value)) 
+							if (!infoByTrackableName.ContainsKey (child.Attributes[i].Value)) 
 							{
 
 
@@ -132,39 +131,39 @@ public class GetInfoXml : MonoBehaviour
 								// A fresh list is needed so the Add calls below never hit null;
 								// the video and modelObject structs start with all fields null.
 								myinfo.Buttons = new List<BtnInfo>(); 
-								num = chid.ChildNodes.Count;
+								num = child.ChildNodes.Count;
 
 								exist = true;
-								for (int y = 0; y < chid.ChildNodes.Count; y++) 
+								for (int y = 0; y < child.ChildNodes.Count; y++) 
 								{
 									// Only tagName children are read, and their first attribute
 									// alone decides the kind; unknown kinds are ignored. Example:
 									// a tagName whose first attribute is Web, with Str "Visit" and
 									// IconUrl "web.png", appends the button {Web, Visit, web.png}.
-									if (chid.ChildNodes[y].Name == "tagName")
+									if (child.ChildNodes[y].Name == "tagName")
 									{
 
-										if (chid.ChildNodes[y].Attributes[0].Value == "Email")
+										if (child.ChildNodes[y].Attributes[0].Value == "Email")
 										{
 											BtnInfo mybtninfo;
 											mybtninfo = new BtnInfo();
 											mybtninfo.btnname = "Email";
 										
-											foreach (XmlNode name in chid.ChildNodes[y].ChildNodes)
+											foreach (XmlNode element in child.ChildNodes[y].ChildNodes)
 											{
-												if (name.Name == "Str")
+												if (element.Name == "Str")
 												{
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
-														mybtninfo.str = name.InnerText;
+														mybtninfo.str = element.InnerText;
 													}
 												}
 
-												else if (name.Name == "IconUrl")
+												else if (element.Name == "IconUrl")
 												{
-														if (!String.IsNullOrEmpty(name.InnerText))
+														if (!String.IsNullOrEmpty(element.InnerText))
 														{
-															mybtninfo.IconPath = name.InnerText;
+															mybtninfo.IconPath = element.InnerText;
 														}
 												}
 											}
@@ -175,58 +174,58 @@ public class GetInfoXml : MonoBehaviour
 									
 										}
 
-										else if (chid.ChildNodes[y].Attributes[0].Value == "IsHuntContent")
+										else if (child.ChildNodes[y].Attributes[0].Value == "IsHuntContent")
 										{
 											// Flag tags need no children; the tag being present is
 											// enough to set the flag.
 											myinfo.IsHuntContent = true;
 										}
 
-										else if (chid.ChildNodes[y].Attributes[0].Value == "Video")
+										else if (child.ChildNodes[y].Attributes[0].Value == "Video")
 										{
 
 										
-											foreach (XmlNode name in chid.ChildNodes[y].ChildNodes)
+											foreach (XmlNode element in child.ChildNodes[y].ChildNodes)
 											{
-												if (name.Name == "Url")
+												if (element.Name == "Url")
 												{
 
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
 														  // Assigning through myinfo.video works because
 														  // myinfo is a local variable. A later Video tag
 														  // overwrites only the fields it supplies with
 														  // non-empty text.
-														  myinfo.video.Path = name.InnerText;
+														  myinfo.video.Path = element.InnerText;
 													}
 												}
 
-												else if (name.Name == "InvalidUrl")
+												else if (element.Name == "InvalidUrl")
 												{
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
-														myinfo.video.InvalidUrl = name.InnerText;
+														myinfo.video.InvalidUrl = element.InnerText;
 													}
 												}
-												else if (name.Name == "localposition")
+												else if (element.Name == "localposition")
 												{
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
-														myinfo.video.localposition = name.InnerText;
+														myinfo.video.localposition = element.InnerText;
 													}
 												}
-												else if (name.Name == "localscale")
+												else if (element.Name == "localscale")
 												{
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
-														myinfo.video.localscale = name.InnerText;
+														myinfo.video.localscale = element.InnerText;
 													}
 												}
-												else if (name.Name == "localrotation")
+												else if (element.Name == "localrotation")
 												{
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
-														myinfo.video.localrotation = name.InnerText;
+														myinfo.video.localrotation = element.InnerText;
 													}
 												}
 											}
@@ -234,28 +233,28 @@ public class GetInfoXml : MonoBehaviour
 										}
 		
 								
-										else if (chid.ChildNodes[y].Attributes[0].Value == "Web")
+										else if (child.ChildNodes[y].Attributes[0].Value == "Web")
 										{
 											
 											BtnInfo mybtninfo;
 											mybtninfo = new BtnInfo();
 											mybtninfo.btnname = "Web";
 										
-											foreach (XmlNode name in chid.ChildNodes[y].ChildNodes)
+											foreach (XmlNode element in child.ChildNodes[y].ChildNodes)
 											{
-												if (name.Name == "Str")
+												if (element.Name == "Str")
 												{
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
-														mybtninfo.str = name.InnerText;
+														mybtninfo.str = element.InnerText;
 													}
 												}
 												
-												else if (name.Name == "IconUrl")
+												else if (element.Name == "IconUrl")
 												{
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
-														mybtninfo.IconPath = name.InnerText;
+														mybtninfo.IconPath = element.InnerText;
 													}
 												}
 											}
@@ -265,28 +264,28 @@ public class GetInfoXml : MonoBehaviour
 
 
 
-										else if (chid.ChildNodes[y].Attributes[0].Value == "Phone")
+										else if (child.ChildNodes[y].Attributes[0].Value == "Phone")
 										{
 											
 											BtnInfo mybtninfo;
 											mybtninfo = new BtnInfo();
 											mybtninfo.btnname = "Phone";
 										
-											foreach (XmlNode name in chid.ChildNodes[y].ChildNodes)
+											foreach (XmlNode element in child.ChildNodes[y].ChildNodes)
 											{
-												if (name.Name == "Str")
+												if (element.Name == "Str")
 												{
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
-														mybtninfo.str = name.InnerText;
+														mybtninfo.str = element.InnerText;
 													}
 												}
 												
-												else if (name.Name == "IconUrl")
+												else if (element.Name == "IconUrl")
 												{
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
-														mybtninfo.IconPath = name.InnerText;
+														mybtninfo.IconPath = element.InnerText;
 													}
 												}
 											}
@@ -295,28 +294,28 @@ public class GetInfoXml : MonoBehaviour
 										}
 
 
-										else if (chid.ChildNodes[y].Attributes[0].Value == "Pdf")
+										else if (child.ChildNodes[y].Attributes[0].Value == "Pdf")
 										{
 											
 											BtnInfo mybtninfo;
 											mybtninfo = new BtnInfo();
 											mybtninfo.btnname = "Pdf";
 										
-											foreach (XmlNode name in chid.ChildNodes[y].ChildNodes)
+											foreach (XmlNode element in child.ChildNodes[y].ChildNodes)
 											{
-												if (name.Name == "Str")
+												if (element.Name == "Str")
 												{
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
-														mybtninfo.str = name.InnerText;
+														mybtninfo.str = element.InnerText;
 													}
 												}
 												
-												else if (name.Name == "IconUrl")
+												else if (element.Name == "IconUrl")
 												{
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
-														mybtninfo.IconPath = name.InnerText;
+														mybtninfo.IconPath = element.InnerText;
 													}
 												}
 											}
@@ -325,28 +324,28 @@ public class GetInfoXml : MonoBehaviour
 										}
 
 
-										else if (chid.ChildNodes[y].Attributes[0].Value == "Extra")
+										else if (child.ChildNodes[y].Attributes[0].Value == "Extra")
 										{
 											
 											BtnInfo mybtninfo;
 											mybtninfo = new BtnInfo();
 											mybtninfo.btnname = "Extra";
 										
-											foreach (XmlNode name in chid.ChildNodes[y].ChildNodes)
+											foreach (XmlNode element in child.ChildNodes[y].ChildNodes)
 											{
-												if (name.Name == "Str")
+												if (element.Name == "Str")
 												{
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
-														mybtninfo.str = name.InnerText;
+														mybtninfo.str = element.InnerText;
 													}
 												}
 												
-												else if (name.Name == "IconUrl")
+												else if (element.Name == "IconUrl")
 												{
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
-														mybtninfo.IconPath = name.InnerText;
+														mybtninfo.IconPath = element.InnerText;
 													}
 												}
 											}
@@ -355,28 +354,28 @@ public class GetInfoXml : MonoBehaviour
 										}
 
 
-										else if (chid.ChildNodes[y].Attributes[0].Value == "Map")
+										else if (child.ChildNodes[y].Attributes[0].Value == "Map")
 										{
 											
 											BtnInfo mybtninfo;
 											mybtninfo = new BtnInfo();
 											mybtninfo.btnname = "Map";
 										
-											foreach (XmlNode name in chid.ChildNodes[y].ChildNodes)
+											foreach (XmlNode element in child.ChildNodes[y].ChildNodes)
 											{
-												if (name.Name == "Str")
+												if (element.Name == "Str")
 												{
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
-														mybtninfo.str = name.InnerText;
+														mybtninfo.str = element.InnerText;
 													}
 												}
 												
-												else if (name.Name == "IconUrl")
+												else if (element.Name == "IconUrl")
 												{
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
-														mybtninfo.IconPath = name.InnerText;
+														mybtninfo.IconPath = element.InnerText;
 													}
 												}
 											}
@@ -385,28 +384,28 @@ public class GetInfoXml : MonoBehaviour
 										}
 
 
-										else if (chid.ChildNodes[y].Attributes[0].Value == "Facebook")
+										else if (child.ChildNodes[y].Attributes[0].Value == "Facebook")
 										{
 											
 											BtnInfo mybtninfo;
 											mybtninfo = new BtnInfo();
 											mybtninfo.btnname = "Facebook";
 										
-											foreach (XmlNode name in chid.ChildNodes[y].ChildNodes)
+											foreach (XmlNode element in child.ChildNodes[y].ChildNodes)
 											{
-												if (name.Name == "Str")
+												if (element.Name == "Str")
 												{
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
-														mybtninfo.str = name.InnerText;
+														mybtninfo.str = element.InnerText;
 													}
 												}
 												
-												else if (name.Name == "IconUrl")
+												else if (element.Name == "IconUrl")
 												{
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
-														mybtninfo.IconPath = name.InnerText;
+														mybtninfo.IconPath = element.InnerText;
 													}
 												}
 											}
@@ -414,63 +413,63 @@ public class GetInfoXml : MonoBehaviour
 											myinfo.Buttons.Add(mybtninfo);
 										}
 								
-										else if (chid.ChildNodes[y].Attributes[0].Value == VIEW_VOUCHER)
+										else if (child.ChildNodes[y].Attributes[0].Value == VIEW_VOUCHER)
 										{
 											myinfo.IsViewVoucher =true;	
 										}
 									
-										else if (chid.ChildNodes[y].Attributes[0].Value == "3DObject")
+										else if (child.ChildNodes[y].Attributes[0].Value == "3DObject")
 										{
 										
 											// Same rule as for Video: a later 3DObject tag
 											// replaces only the fields it supplies with non-empty
 											// text.
-											foreach (XmlNode name in chid.ChildNodes[y].ChildNodes)
+											foreach (XmlNode element in child.ChildNodes[y].ChildNodes)
 											{
-												if (name.Name == "name")
+												if (element.Name == "name")
 												{
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
-														myinfo.modelObject.name = name.InnerText;
+														myinfo.modelObject.name = element.InnerText;
 													}
 												}
-												else if (name.Name == "localposition")
+												else if (element.Name == "localposition")
 												{
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
-														myinfo.modelObject.localposition = name.InnerText;
+														myinfo.modelObject.localposition = element.InnerText;
 													}
 												}
-												else if (name.Name == "localscale")
+												else if (element.Name == "localscale")
 												{
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
-														myinfo.modelObject.localscale = name.InnerText;
+														myinfo.modelObject.localscale = element.InnerText;
 													}
 												}
-												else if (name.Name == "localrotation")
+												else if (element.Name == "localrotation")
 												{
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
-														myinfo.modelObject.localrotation = name.InnerText;
+														myinfo.modelObject.localrotation = element.InnerText;
 													}
 												}
 											}
 											
 										}
 									
-										else if (chid.ChildNodes[y].Attributes[0].Value == "OpenLink")
+										else if (child.ChildNodes[y].Attributes[0].Value == "OpenLink")
 									    {
 										
-											foreach (XmlNode name in chid.ChildNodes[y].ChildNodes)
+											foreach (XmlNode element in child.ChildNodes[y].ChildNodes)
 											{
 												// With several OpenLink tags or Url children, the
 												// last non-empty Url wins.
-												if (name.Name == "Url")
+												if (element.Name == "Url")
 												{
-													if (!String.IsNullOrEmpty(name.InnerText))
+													if (!String.IsNullOrEmpty(element.InnerText))
 													{
-														myinfo.URL = name.InnerText;
+														myinfo.URL = element.InnerText;
 													}
 												}
 												
@@ -482,7 +481,7 @@ public class GetInfoXml : MonoBehaviour
 								}
 								// Stored only after every tagName child is read, keyed by the
 								// matched attribute value.
-								mydictionary.Add (chid.Attributes[i].Value, myinfo);
+								infoByTrackableName.Add (child.Attributes[i].Value, myinfo);
                             
 							}
 
