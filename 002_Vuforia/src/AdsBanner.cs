@@ -22,7 +22,7 @@ public class AdsBanner : MonoBehaviour
     /// Index of the image now being fetched. It only advances after a success, so every banner
     /// below it is already downloaded.
     /// </summary>
-    private int mDownloadederCount;
+    private int mDownloadIndex;
 
     private float textureX;
     private float textureY;
@@ -208,8 +208,8 @@ public class AdsBanner : MonoBehaviour
 
         // Only one image request runs at a time, because the next one starts only after this one
         // succeeds.
-        var www = new WWW(AdsBanners[mDownloadederCount].ImageURL);
-        AdsBanners[mDownloadederCount].CurrentDownloadState = DownloadState.DOWNLOADING;
+        var www = new WWW(AdsBanners[mDownloadIndex].ImageURL);
+        AdsBanners[mDownloadIndex].CurrentDownloadState = DownloadState.DOWNLOADING;
         yield return www;
 
         // A failed image keeps its index and is retried, after 5 seconds when offline or at once
@@ -217,7 +217,7 @@ public class AdsBanner : MonoBehaviour
         if (www.error != null)
         {
             Debug.Log("Error: " + www.error);
-            AdsBanners[mDownloadederCount].CurrentDownloadState = DownloadState.DOWNLOAD_ERROR;
+            AdsBanners[mDownloadIndex].CurrentDownloadState = DownloadState.DOWNLOAD_ERROR;
 
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
@@ -231,27 +231,27 @@ public class AdsBanner : MonoBehaviour
         else
         {
             Debug.Log("Downloaded");
-            AdsBanners[mDownloadederCount].CurrentDownloadState = DownloadState.DOWNLOADED;
-            AdsBanners[mDownloadederCount].ImageTexture = new Texture();
-            AdsBanners[mDownloadederCount].ImageTexture = www.texture;
+            AdsBanners[mDownloadIndex].CurrentDownloadState = DownloadState.DOWNLOADED;
+            AdsBanners[mDownloadIndex].ImageTexture = new Texture();
+            AdsBanners[mDownloadIndex].ImageTexture = www.texture;
 
             // Only the first image is shown immediately and starts the rotation timer; later
             // images only become available to ChangeBannerTexture.
-            if (mDownloadederCount == 0)
+            if (mDownloadIndex == 0)
             {
-                GetComponent<GUITexture>().texture = AdsBanners[mDownloadederCount].ImageTexture;
+                GetComponent<GUITexture>().texture = AdsBanners[mDownloadIndex].ImageTexture;
                 Debug.Log("Current Banner" + mCurrentAdsBannerIndex);
                 Invoke("ChangeBannerTexture", mBannerChangeRate);
 
             }
 
-            if (mDownloadederCount + 1 >= AdsBanners.Length)
+            if (mDownloadIndex + 1 >= AdsBanners.Length)
             {
                 Debug.Log("Downloaded All");
             }
             else
             {
-                mDownloadederCount++;
+                mDownloadIndex++;
                 DownloadImage();
             }
         }
