@@ -49,7 +49,7 @@ public class testingToast : MonoBehaviour
 		ButtonA.y = Screen.height*0.6f;
 
 		shown = false;
-		StartCoroutine(CreateToast());
+		StartCoroutine(HideToastAfterDelay());
 		DontDestroyOnLoad(this);
 	}
 	
@@ -61,7 +61,7 @@ public class testingToast : MonoBehaviour
 	public void call(string message_call){
 		shown = true;
 		StopAllCoroutines();
-		StartCoroutine(CreateToast());
+		StartCoroutine(HideToastAfterDelay());
 		toastmessage = message_call;
 	}
 
@@ -74,7 +74,7 @@ public class testingToast : MonoBehaviour
 	}
 
 
-	private IEnumerator CreateToast()
+	private IEnumerator HideToastAfterDelay()
 	{
 		Debug.Log ("Green");
 		yield return new WaitForSeconds(3);
