@@ -4,7 +4,8 @@
  * segment's StopAt. If so, it loops back to StartAt, seeks to the segment named by NextVideoID, or
  * pauses and resets to the first segment. Touches that start on a collider can jump to a segment
  * offered by the current one, or restart from the first segment through mReplayButton.
- * mCurrentVideoID is the shared state that Reset and JumpVideoTo write and everything else reads.
+ * mCurrentVideoIndex is the shared state that Reset and JumpVideoTo write and everything else
+ * reads.
  */
 using UnityEngine;
 using Vuforia;
@@ -22,7 +23,7 @@ using Vuforia;
 	/// Index into mVideoButtons of the segment now playing; Update does nothing while it is
 	/// negative.
 	/// </summary>
-	private int mCurrentVideoID;
+	private int mCurrentVideoIndex;
 
 
 
@@ -34,11 +35,11 @@ using Vuforia;
 
 	void Update() {
 		// check if video is nothing or video is out of range
-		if (mVideo == null || mCurrentVideoID < 0) {
+		if (mVideo == null || mCurrentVideoIndex < 0) {
 			return;
 		}
 
-		VideoButton CurVideoButton = mVideoButtons [mCurrentVideoID];
+		VideoButton CurVideoButton = mVideoButtons [mCurrentVideoIndex];
 
 		// A UnityException from the player ends this frame early, so touch handling is also
 		// skipped.
@@ -63,7 +64,7 @@ using Vuforia;
 				// play to next video
 				else 
 				{
-					string nextVideoID = mVideoButtons[mCurrentVideoID].NextVideoID;
+					string nextVideoID = mVideoButtons[mCurrentVideoIndex].NextVideoID;
 					Debug.Log("EvvatoDebug: next video ID "+ nextVideoID);
 					// go to next video
 					if(nextVideoID != null && nextVideoID != string.Empty) {
@@ -93,9 +94,9 @@ using Vuforia;
 			Plane objPlane = new Plane(transform.up, transform.position);		
 			foreach ( Touch touch in Input.touches ) 
 			{
-				Ray mRay = Camera.main.ScreenPointToRay(touch.position);
+				Ray ray = Camera.main.ScreenPointToRay(touch.position);
 				float rayDistance = 0f;
-				objPlane.Raycast(mRay, out rayDistance);
+				objPlane.Raycast(ray, out rayDistance);
 
 				// get touch
 				if ( touch.phase == TouchPhase.Began ) 
@@ -103,7 +104,7 @@ using Vuforia;
 					RaycastHit hit = new RaycastHit();
 					// Only colliders within 1000 units of the camera along the touch ray are
 					// considered.
-					if (Physics.Raycast(mRay, out hit, 1000)) 
+					if (Physics.Raycast(ray, out hit, 1000)) 
 					{
 						// jump to video if is button
 						if(JumpVideoTo(SearchVideoInActive(hit.collider.gameObject))){
@@ -115,7 +116,7 @@ using Vuforia;
 						    // Reset sets the index to 0, so playback resumes from the first
 						    // segment's StartAt.
 						    Reset();
-							mVideo.VideoPlayer.Play(false, mVideoButtons[mCurrentVideoID].StartAt);
+							mVideo.VideoPlayer.Play(false, mVideoButtons[mCurrentVideoIndex].StartAt);
 						}
 					}
 				}
@@ -139,7 +140,7 @@ using Vuforia;
 		// reset current video to the first item
 		if (mVideoButtons.Length > 0) 
 		{
-			mCurrentVideoID = 0;
+			mCurrentVideoIndex = 0;
 		}
 		if (mVideo != null && mVideo.VideoPlayer != null) 
 		{
@@ -179,7 +180,7 @@ using Vuforia;
 	{
 		// Only buttons listed in the current segment's NextButtonVideoID count; a button belonging
 		// to any other segment gives -1.
-		VideoButton CurVideoButton = mVideoButtons [mCurrentVideoID];
+		VideoButton CurVideoButton = mVideoButtons [mCurrentVideoIndex];
 		foreach(string vId in CurVideoButton.NextButtonVideoID) 
 			{
 				int index = SearchVideo(vId);
@@ -190,17 +191,17 @@ using Vuforia;
 		return -1;
 	}
 
-	bool JumpVideoTo(int targetArrayInt)
+	bool JumpVideoTo(int targetIndex)
 	{
 		// Any negative index is rejected, and the current index stays unchanged.
-		if (targetArrayInt >= 0) 
+		if (targetIndex >= 0) 
 		{
-			mVideo.VideoPlayer.SeekTo(mVideoButtons[targetArrayInt].StartAt);
-			Debug.Log("EvvatoDebug: Start At "+ mVideoButtons[targetArrayInt].StartAt);
+			mVideo.VideoPlayer.SeekTo(mVideoButtons[targetIndex].StartAt);
+			Debug.Log("EvvatoDebug: Start At "+ mVideoButtons[targetIndex].StartAt);
 			Debug.Log("EvvatoDebug: video position jump to"+ mVideo.VideoPlayer.GetCurrentPosition());
 			// The index is updated only after the seek, so Update's next StopAt check uses the new
 			// segment.
-			mCurrentVideoID = targetArrayInt;
+			mCurrentVideoIndex = targetIndex;
 			return true;
 		}
 		return false;
@@ -218,9 +219,9 @@ using Vuforia;
 		}
 	}
 
-	void EnableNextButtonsIn(int temp_VideoID) {
-		VideoButton temp_CurrentVideoButton = mVideoButtons [temp_VideoID];
-		foreach(string vId in temp_CurrentVideoButton.NextButtonVideoID) 
+	void EnableNextButtonsIn(int videoIndex) {
+		VideoButton videoButton = mVideoButtons [videoIndex];
+		foreach(string vId in videoButton.NextButtonVideoID) 
 		{
 			Debug.Log("EvvatoDebug: button? "+ vId);
 			int index = SearchVideo(vId);
