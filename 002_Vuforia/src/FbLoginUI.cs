@@ -55,12 +55,12 @@ public class FbLoginUI : MonoBehaviour
 	string no_connection_toast = "No internet connectivity detected. Please reconnect and try again.";
 	
 	bool LoadingShown;
-	testingToast toasttt;
+	testingToast mToast;
 
 	void Start()
 	{
 		mainMenuGUISkin = Resources.Load("GUISkin/NewMainMenuGUISkin") as GUISkin;
-		toasttt = GameObject.Find("Toast").GetComponent(typeof(testingToast)) as testingToast;
+		mToast = GameObject.Find("Toast").GetComponent(typeof(testingToast)) as testingToast;
 
 		mLoginToFB = LoginToFB.LOADING;
 		CallFBInit ();
@@ -195,7 +195,7 @@ public class FbLoginUI : MonoBehaviour
 
 			if(Application.internetReachability == NetworkReachability.NotReachable)
 			{
-				toasttt.call(no_connection_toast);
+				mToast.call(no_connection_toast);
 			}
 		}
 
@@ -214,7 +214,7 @@ public class FbLoginUI : MonoBehaviour
 				{
 					if(Application.internetReachability == NetworkReachability.NotReachable)
 					{
-						toasttt.call(no_connection_toast);
+						mToast.call(no_connection_toast);
 					}
 					else
 					{
@@ -268,7 +268,7 @@ public class FbLoginUI : MonoBehaviour
 		}
 	}
 	
-	IEnumerator FinishDownload() 
+	IEnumerator CheckUser() 
     {
 		Debug.Log ("Send cydeVik API\n" + userID + "\n" + userFirstname + "\n" + userLastname + "\n" + userEmail);
 		WWWForm form = new WWWForm();
@@ -290,7 +290,7 @@ public class FbLoginUI : MonoBehaviour
 		{
 			Debug.Log("Send cydeVik API Error: "+ www.error);
 			LoadingShown = false;
-			toasttt.call("An error occurred, please try again later.");
+			mToast.call("An error occurred, please try again later.");
 		}
     }
 
@@ -388,7 +388,7 @@ public class FbLoginUI : MonoBehaviour
 			}
 			else
 			{
-				toasttt.call("An error occurred, please try again later.");
+				mToast.call("An error occurred, please try again later.");
 				FB.Logout();
 			}
 		}
@@ -423,14 +423,14 @@ public class FbLoginUI : MonoBehaviour
 				}
 			}
 			
-			toasttt.call("Failed to retrieve your email. This may be because your email hasn't been confirmed.");
+			mToast.call("Failed to retrieve your email. This may be because your email hasn't been confirmed.");
 			FB.Logout();
 			mLoginToFB = LoginToFB.LOGIN;
 		}
 		catch (System.Exception e)
 		{
 			Debug.Log("FbPermissionAPICallback read Error: " + e.Message);
-			toasttt.call("An error occurred, please try again later.");
+			mToast.call("An error occurred, please try again later.");
 			FB.Logout();
 			mLoginToFB = LoginToFB.LOGIN;
 		}
@@ -447,12 +447,12 @@ public class FbLoginUI : MonoBehaviour
 	{
 		if(Application.internetReachability == NetworkReachability.NotReachable)
 		{
-			toasttt.call(no_connection_toast);
+			mToast.call(no_connection_toast);
 		}
 		else
 		{
 			LoadingShown = true;
-			StartCoroutine(FinishDownload());
+			StartCoroutine(CheckUser());
 		}
 	}
 
@@ -469,12 +469,12 @@ public class FbLoginUI : MonoBehaviour
 	
 	private IEnumerator UserImage()
 	{
-		WWW url = new WWW("https://graph.facebook.com/" + FB.UserId.ToString() + "/picture?type=large");
-		Texture2D textFb2 = new Texture2D(128,128, TextureFormat.RGB24,false);
-		yield return url;
+		WWW www = new WWW("https://graph.facebook.com/" + FB.UserId.ToString() + "/picture?type=large");
+		Texture2D profilePicture = new Texture2D(128,128, TextureFormat.RGB24,false);
+		yield return www;
 		
-		url.LoadImageIntoTexture(textFb2);
-		m_UserProfileImage.sprite = Sprite.Create(textFb2, new Rect(0.0f,0.0f, textFb2.width, textFb2.height), new Vector2 (0.0f,0.0f));
+		www.LoadImageIntoTexture(profilePicture);
+		m_UserProfileImage.sprite = Sprite.Create(profilePicture, new Rect(0.0f,0.0f, profilePicture.width, profilePicture.height), new Vector2 (0.0f,0.0f));
 	}
 
 }
