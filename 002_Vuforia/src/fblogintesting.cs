@@ -52,7 +52,7 @@ public class fblogintesting : MonoBehaviour
     private float startTime;
     private float startTime2;
     private bool displayMessage;
-    private testingToast toasttt;
+    private testingToast mToast;
     private float displayTime = 3.0f; // Tweak this to your liking.
     private string no_connection_toast = "No internet connectivity detected. Please reconnect and try again.";
     
@@ -209,8 +209,8 @@ public class fblogintesting : MonoBehaviour
 
         GameObject go = GameObject.Find("Toast");
         //anything added to the gameobject is same as in anywhere else (C# and UnityScripting)
-        toasttt = go.AddComponent<testingToast>();
-        toasttt = (testingToast) go.GetComponent(typeof(testingToast));
+        mToast = go.AddComponent<testingToast>();
+        mToast = (testingToast) go.GetComponent(typeof(testingToast));
 
     }
     
@@ -244,7 +244,7 @@ public class fblogintesting : MonoBehaviour
             {
                 Debug.Log ("no connection");
 
-                toasttt.call(no_connection_toast);
+                mToast.call(no_connection_toast);
                 Debug.Log("no connection when come in 2");
 
             }
@@ -261,8 +261,8 @@ public class fblogintesting : MonoBehaviour
             {
                 Debug.Log("bababa is logged in ");
 
-                FB.API("/me?fields=name", Facebook.HttpMethod.GET, LoginCallback2);
-                FB.API("/me?fields=id", Facebook.HttpMethod.GET, LoginCallback3);
+                FB.API("/me?fields=name", Facebook.HttpMethod.GET, LoginCallbackName);
+                FB.API("/me?fields=id", Facebook.HttpMethod.GET, LoginCallbackId);
 				FB.API("/me?fields=first_name", Facebook.HttpMethod.GET, LoginCallbackFirstname);
 				FB.API("/me?fields=last_name", Facebook.HttpMethod.GET, LoginCallbackLastname);
 				FB.API("/me?fields=email", Facebook.HttpMethod.GET, LoginCallbackEmail);
@@ -287,7 +287,7 @@ public class fblogintesting : MonoBehaviour
                     if (Application.internetReachability == NetworkReachability.NotReachable)
                     {
                         Debug.Log ("no connection login button");
-                        toasttt.call(no_connection_toast);
+                        mToast.call(no_connection_toast);
 
                     }
 
@@ -319,7 +319,7 @@ public class fblogintesting : MonoBehaviour
 
             if (GUI.Button(ContinueButtonRect, string.Empty, mainMenuGUISkin.GetStyle("RedeemContinueButton")))
             {
-                StartCoroutine(FinishDownload());
+                StartCoroutine(CheckUser());
             }
 
             if (GUI.Button(LogoutButtonRect, string.Empty, mainMenuGUISkin.GetStyle("RedeemFBLogoutButton")))
@@ -363,7 +363,7 @@ public class fblogintesting : MonoBehaviour
         }
     }
 
-    IEnumerator FinishDownload(){
+    IEnumerator CheckUser(){
 
         WWWForm form = new WWWForm ();
 		form.AddField ("fb_id",userID);
@@ -442,8 +442,8 @@ public class fblogintesting : MonoBehaviour
             {
                 Debug.Log("bababa callback is logged in ");
 
-                FB.API("/me?fields=name", Facebook.HttpMethod.GET, LoginCallback2);
-                FB.API("/me?fields=id", Facebook.HttpMethod.GET, LoginCallback3);
+                FB.API("/me?fields=name", Facebook.HttpMethod.GET, LoginCallbackName);
+                FB.API("/me?fields=id", Facebook.HttpMethod.GET, LoginCallbackId);
 				FB.API("/me?fields=first_name", Facebook.HttpMethod.GET, LoginCallbackFirstname);
 				FB.API("/me?fields=last_name", Facebook.HttpMethod.GET, LoginCallbackLastname);
 				FB.API("/me?fields=email", Facebook.HttpMethod.GET, LoginCallbackEmail);
@@ -467,7 +467,7 @@ public class fblogintesting : MonoBehaviour
         
 
     }
-    void LoginCallback2(FBResult result)
+    void LoginCallbackName(FBResult result)
     {
         
 
@@ -493,7 +493,7 @@ public class fblogintesting : MonoBehaviour
 
     }
 
-    void LoginCallback3(FBResult result)
+    void LoginCallbackId(FBResult result)
     {
 
         Debug.Log ("lalalala retrieve user id");
@@ -593,11 +593,11 @@ public class fblogintesting : MonoBehaviour
 
     IEnumerator UserImage()
     {
-        WWW url = new WWW("https://graph.facebook.com/" + FB.UserId.ToString() + "/picture?type=large");
-        Texture2D textfb2 = new Texture2D(128, 128, TextureFormat.DXT1, false);
-        yield return url;
-        url.LoadImageIntoTexture(textfb2);
-        UserImg = textfb2;
+        WWW www = new WWW("https://graph.facebook.com/" + FB.UserId.ToString() + "/picture?type=large");
+        Texture2D profilePicture = new Texture2D(128, 128, TextureFormat.DXT1, false);
+        yield return www;
+        www.LoadImageIntoTexture(profilePicture);
+        UserImg = profilePicture;
 
     }
      
