@@ -25,8 +25,7 @@ public class FbFriendsUI : MonoBehaviour
 
 	void Start()
 	{
-		GameObject t_Toast = GameObject.Find("Toast");
-		mToast = t_Toast.GetComponent(typeof(testingToast)) as testingToast;
+		mToast = GameObject.Find("Toast").GetComponent(typeof(testingToast)) as testingToast;
 
 		CallFacebookAppFriendsAPI();
 	}
@@ -58,15 +57,15 @@ public class FbFriendsUI : MonoBehaviour
 		button.transform.SetParent(contentPanel);
 		ResetObjectSize (button);
 
-		Button C1 = button.GetComponent<Button>(); 
-		C1.onClick.AddListener(() => {LoadMoreClicked(button, url);});
+		Button loadMoreButton = button.GetComponent<Button>(); 
+		loadMoreButton.onClick.AddListener(() => {LoadMoreClicked(button, url);});
 	}
 
 	private void CreateNoMoreFriendText()
 	{
-		GameObject button = Instantiate(m_NoMoreFriendText);
-		button.transform.SetParent(contentPanel);
-		ResetObjectSize (button);
+		GameObject noMoreFriendText = Instantiate(m_NoMoreFriendText);
+		noMoreFriendText.transform.SetParent(contentPanel);
+		ResetObjectSize (noMoreFriendText);
 	}
 
 	void CallFacebookAppFriendsAPI()
@@ -146,12 +145,12 @@ public class FbFriendsUI : MonoBehaviour
 
 	private IEnumerator UserImage(Image profPic, string userID)
 	{
-		WWW url = new WWW("https://graph.facebook.com/" + userID + "/picture?type=large");
-		Texture2D textFb2 = new Texture2D(128,128, TextureFormat.RGB24,false);
-		yield return url;
+		WWW www = new WWW("https://graph.facebook.com/" + userID + "/picture?type=large");
+		Texture2D profilePicture = new Texture2D(128,128, TextureFormat.RGB24,false);
+		yield return www;
 		
-		url.LoadImageIntoTexture(textFb2);
-		profPic.sprite = Sprite.Create(textFb2, new Rect(0.0f,0.0f, textFb2.width, textFb2.height), new Vector2 (0.0f,0.0f));
+		www.LoadImageIntoTexture(profilePicture);
+		profPic.sprite = Sprite.Create(profilePicture, new Rect(0.0f,0.0f, profilePicture.width, profilePicture.height), new Vector2 (0.0f,0.0f));
 	}
 
 	private IEnumerator LoadMoreUsers(string url)
