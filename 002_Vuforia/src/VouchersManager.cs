@@ -172,8 +172,8 @@ public class VouchersManager : MonoBehaviour
 			// Example: current codes A and B, old list with B redeemed "Yes": B becomes "Yes" and
 			// A keeps its value; with duplicate codes in the old list, the last match wins.
 			for (int j = 0; j < oldJson[mVouchersStr].Count; j++){
-				string thisString = oldJson [mVouchersStr] [j] [mCodeStr];
-				if (GetVoucherCode (i).Equals (thisString)) {
+				string oldCode = oldJson [mVouchersStr] [j] [mCodeStr];
+				if (GetVoucherCode (i).Equals (oldCode)) {
 				    SetVoucherStatus(i, oldJson[mVouchersStr][j][mStatusStr]);
 				}
 			}
