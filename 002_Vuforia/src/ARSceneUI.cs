@@ -44,15 +44,14 @@ public class ARSceneUI : MonoBehaviour
                 // any Image on LockButton itself, keep their sprite.
                 if (lockButtonImage.gameObject.transform.parent == LockButton.transform)
                 {
-                    Image tempImage = lockButtonImage;
                     if (value)
                     {
                         // The sprite is loaded by name from a Resources folder on every change.
-                        tempImage.sprite = Resources.Load<Sprite>("lock");
+                        lockButtonImage.sprite = Resources.Load<Sprite>("lock");
                     }
                     else
                     {
-                        tempImage.sprite = Resources.Load<Sprite>("unlock");
+                        lockButtonImage.sprite = Resources.Load<Sprite>("unlock");
                     }
                 }
             }
