@@ -22,7 +22,7 @@ public class DownloadManager : MonoBehaviour {
 	// Use this for initialization
 	void Start() 
 	{	
-		mSelectedCountry = CountriesManager.Countries[(int)CountriesManager.SelectedCountry];
+		mSelectedCountry = CountriesManager.Countries[CountriesManager.SelectedCountry];
 		StartCoroutine(StartDownloadJson());
 	}
 
@@ -68,10 +68,10 @@ public class DownloadManager : MonoBehaviour {
 
 	private void StartDownloadVideo()
 	{
-		StartCoroutine( mSelectedCountry.StartDownloadVideo(0, new CallbackFunction(callbackfunction)) );
+		StartCoroutine( mSelectedCountry.StartDownloadVideo(0, new CallbackFunction(OnVideoDownloadEnded)) );
 	}
 
-	private void callbackfunction()
+	private void OnVideoDownloadEnded()
 	{
 		Application.LoadLevel("main");
 	}
@@ -105,10 +105,10 @@ public class DownloadManager : MonoBehaviour {
 		}
 		else
 		{
-			string[] lines = url.Split('/');
-			string temp_str_videoname = Application.persistentDataPath + "/" + lines[lines.Length-1];
+			string[] urlParts = url.Split('/');
+			string videoPath = Application.persistentDataPath + "/" + urlParts[urlParts.Length-1];
 
-			Debug.Log("EvvatoDebug: " + temp_str_videoname);
+			Debug.Log("EvvatoDebug: " + videoPath);
 		}
 
 		Application.LoadLevel("main");
