@@ -138,9 +138,9 @@ public class OfflineVideo {
 			Debug.Log (m_Downloader.error);
 		} else {
 			IsDownloaded = true;
-			string[] lines = m_URL.Split('/');
+			string[] urlParts = m_URL.Split('/');
 			Directory.CreateDirectory(FileManager.VideoFolderPath);
-			File.WriteAllBytes(FileManager.AppendPathString(FileManager.VideoFolderPath, lines[lines.Length-1]), m_Downloader.bytes);
+			File.WriteAllBytes(FileManager.AppendPathString(FileManager.VideoFolderPath, urlParts[urlParts.Length-1]), m_Downloader.bytes);
 		}
 
 		// Perform the action of downloaded callback
