@@ -337,10 +337,10 @@ public class TrackableEventHandlerCustom : MonoBehaviour, ITrackableEventHandler
     private bool CheckVideoExistent(string videoName)
     {
         DirectoryInfo dir = new DirectoryInfo(Application.persistentDataPath);
-        FileInfo[] info = dir.GetFiles("*.*");
-        foreach(FileInfo info2 in info)
+        FileInfo[] files = dir.GetFiles("*.*");
+        foreach(FileInfo file in files)
         {
-            if(info2.ToString() == videoName)
+            if(file.ToString() == videoName)
             {
                 return true;
             }
