@@ -15,7 +15,7 @@ public class DeleteVideo : MonoBehaviour {
 		FileInfo[] info = dir.GetFiles("*.*");
 		foreach (FileInfo f in info)
 		{
-			filename.Add(f.Name.ToString());
+			filename.Add(f.Name);
 		}
 	}
 
