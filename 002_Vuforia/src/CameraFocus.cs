@@ -34,9 +34,9 @@ public class CameraFocus : MonoBehaviour
                 // The distance limit scales with the shorter screen side: on 1080×1920 it is 1080
                 // × 0.1 = 108 pixels. Vector4.Distance gets the Vector3 positions with w as 0, so
                 // it measures plain screen distance.
-                float diag = Screen.width < Screen.height ? Screen.width : Screen.height;
+                float shorterSide = Screen.width < Screen.height ? Screen.width : Screen.height;
                 if( (DateTime.Now - mFirstTapTime) < TimeSpan.FromMilliseconds(MAX_TAP_MILLISEC) &&
-                    Vector4.Distance(Input.mousePosition, mFirstTapPosition) < diag * MAX_TAP_DISTANCE_SCREEN_SPACE )
+                    Vector4.Distance(Input.mousePosition, mFirstTapPosition) < shorterSide * MAX_TAP_DISTANCE_SCREEN_SPACE )
                 {
                     HandleDoubleTap();
                 }
