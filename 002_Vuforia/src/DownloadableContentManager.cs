@@ -23,12 +23,12 @@ public class DownloadableContentManager : MonoBehaviour
 		{
 			bool isAllDone = true;
 			bool containedError = false;
-			float current_download_size = 0f;
+			float currentProgress = 0f;
 
 			foreach(DownloadableContent dlc in mDLCs)
 			{
 
-				current_download_size += dlc.Downloader.progress * dlc.EstimatedSize_MB / TotalEstimatedSize;
+				currentProgress += dlc.Downloader.progress * dlc.EstimatedSize_MB / TotalEstimatedSize;
 
 				if(dlc.DownloadStatus == DLC_DownloadStatus.DOWNLOAD_ERROR)
 				{
@@ -46,7 +46,7 @@ public class DownloadableContentManager : MonoBehaviour
 				}
 			}
 
-			DownloadProgress = current_download_size;
+			DownloadProgress = currentProgress;
 
 			if(containedError)
 			{
