@@ -13,15 +13,15 @@ public class SelectIcon : MonoBehaviour {
 			texture = Resources.Load("Icon/"+ICon) as Texture2D;
 			if(texture == null)
 			{
-				string iconString = Application.persistentDataPath + "/Icon/" + ICon;
-				byte[] pngBytes = System.IO.File.Exists(iconString) ? System.IO.File.ReadAllBytes(iconString) : null;
+				string iconPath = Application.persistentDataPath + "/Icon/" + ICon;
+				byte[] pngBytes = System.IO.File.Exists(iconPath) ? System.IO.File.ReadAllBytes(iconPath) : null;
 				// load into a texture
 				texture=new Texture2D(128,128);
 
 				if(pngBytes == null || !texture.LoadImage(pngBytes))
 				{
 					Destroy(texture);
-					texture = Resources.Load("Icon/"+"evvato_button_02") as Texture2D;;
+					texture = Resources.Load("Icon/"+"evvato_button_02") as Texture2D;
 				}
 			}
 
@@ -33,9 +33,9 @@ public class SelectIcon : MonoBehaviour {
 				return;
 			}
 			this.GetComponent<Renderer>().material.color = Color.white;
-			Texture HI = Resources.Load("Icon/"+ICon) as Texture;
+			Texture iconTexture = Resources.Load("Icon/"+ICon) as Texture;
 			this.GetComponent<Renderer>().material.shader = Shader.Find("Unlit/Transparent");
-			this.GetComponent<Renderer>().material.mainTexture = HI;
+			this.GetComponent<Renderer>().material.mainTexture = iconTexture;
 		}
 	}
 			
