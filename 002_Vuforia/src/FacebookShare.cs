@@ -92,7 +92,7 @@ public class FacebookShare : MonoBehaviour {
 				}
 
 
-		if ((int)mPageState == (int)FacebookShareStatus.NEUTRAL)
+		if (mPageState == FacebookShareStatus.NEUTRAL)
 		{
 			foreach (Touch touch in Input.touches)
 			{
@@ -250,7 +250,7 @@ public class FacebookShare : MonoBehaviour {
 		texture.ReadPixels( new Rect(0, 0, Screen.width, Screen.height), 0, 0);
 		texture.Apply();
 
-		Texture2D texture_ok = new Texture2D( Screen.height, Screen.width, TextureFormat.RGB24, false );
+		Texture2D rotatedTexture = new Texture2D( Screen.height, Screen.width, TextureFormat.RGB24, false );
 
 		if(isLeftOrientation)
 		{
@@ -260,7 +260,7 @@ public class FacebookShare : MonoBehaviour {
 				{
 					Color orig_color = texture.GetPixel(x, y);
 
-					texture_ok.SetPixel(Screen.height-1-y, x, orig_color );
+					rotatedTexture.SetPixel(Screen.height-1-y, x, orig_color );
 				}
 			}
 		}
@@ -272,7 +272,7 @@ public class FacebookShare : MonoBehaviour {
 				{
 					Color orig_color = texture.GetPixel(x, y);
 
-					texture_ok.SetPixel(y, Screen.width-1-x, orig_color );
+					rotatedTexture.SetPixel(y, Screen.width-1-x, orig_color );
 				}
 			}
 		}
@@ -287,10 +287,10 @@ public class FacebookShare : MonoBehaviour {
 		
 
 
-		byte[] bytes = texture_ok.EncodeToPNG();
+		byte[] bytes = rotatedTexture.EncodeToPNG();
 		string path = Application.persistentDataPath + "/fbscreenshot.png";
 		System.IO.File.WriteAllBytes(path, bytes);
 		Destroy(texture);
-		Destroy(texture_ok);
+		Destroy(rotatedTexture);
 	}
 }
