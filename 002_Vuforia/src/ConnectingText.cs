@@ -112,19 +112,19 @@ public class ConnectingText : MonoBehaviour {
 		text2Style.fontSize = 20;
 		text2Style.normal.textColor = Color.white;
 		
-		Vector2 vec2Temp = text2Style.CalcSize(new GUIContent(mConnectingString));
-		text2Width = vec2Temp.x;
-		text2Height = vec2Temp.x;
+		Vector2 textSize = text2Style.CalcSize(new GUIContent(mConnectingString));
+		text2Width = textSize.x;
+		text2Height = textSize.x;
 		
-		text2X = Screen.width/2 - vec2Temp.x/2.2f;
-		text2Y = Screen.height/2 + vec2Temp.y/2;
+		text2X = Screen.width/2 - textSize.x/2.2f;
+		text2Y = Screen.height/2 + textSize.y/2;
 		
-		vec2Temp = text2Style.CalcSize(new GUIContent("%"));
-		textPercentageWidth = vec2Temp.x;
-		textPercentageHeight = vec2Temp.x;
+		textSize = text2Style.CalcSize(new GUIContent("%"));
+		textPercentageWidth = textSize.x;
+		textPercentageHeight = textSize.x;
 		
-		textPercentageX = Screen.width/2  - vec2Temp.x/2.25f;
-		textPercentageY = Screen.height/2 + vec2Temp.y/2;
+		textPercentageX = Screen.width/2  - textSize.x/2.25f;
+		textPercentageY = Screen.height/2 + textSize.y/2;
 		
 
 		mConnectingTextRect = new Rect(0.0f, 0.0f, 0.0f, 0.0f);
@@ -171,7 +171,7 @@ public class ConnectingText : MonoBehaviour {
 	}
 	
 	void DrawWindowContent(int id) {
-		Vector2 vec2Temp = mGUISkin.label.CalcSize(new GUIContent(mPercentage));
-		GUI.Label(new Rect(windowWidth/2-vec2Temp.x/1.5f,windowHeight/2-vec2Temp.y/2, windowWidth, windowHeight), mPercentage, mGUISkin.label);
+		Vector2 textSize = mGUISkin.label.CalcSize(new GUIContent(mPercentage));
+		GUI.Label(new Rect(windowWidth/2-textSize.x/1.5f,windowHeight/2-textSize.y/2, windowWidth, windowHeight), mPercentage, mGUISkin.label);
 	}
 }
