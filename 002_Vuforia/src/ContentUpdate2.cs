@@ -11,7 +11,7 @@ public class ContentUpdate2 : MonoBehaviour {
 	private GUIStyle mLoadingLabelStyle;
 	private Rect mContentUpdateRect;
 	private Rect mMainMenuLogoRect;
-	private Rect mVersionLabelRect;
+	private Rect mSkipButtonRect;
 	
 	private DownloadableContentManager mDLCManager;
 
@@ -51,11 +51,11 @@ public class ContentUpdate2 : MonoBehaviour {
 		mMainMenuLogoRect.x = GuiCalculator.AlignXCenter(mMainMenuLogoRect.width);
 		mMainMenuLogoRect.y = Screen.height*0.16f;
 
-		mVersionLabelRect = new Rect(0, 0, 0, 0);
-		mVersionLabelRect.width = Screen.width*0.5f;
-		mVersionLabelRect.height = GuiCalculator.CalcHeight(mainMenuGUISkin.GetStyle("SkipButton").normal.background, mVersionLabelRect.width);
-		mVersionLabelRect.x = GuiCalculator.AlignXCenter(mVersionLabelRect.width);
-		mVersionLabelRect.y = Screen.height*0.795f;
+		mSkipButtonRect = new Rect(0, 0, 0, 0);
+		mSkipButtonRect.width = Screen.width*0.5f;
+		mSkipButtonRect.height = GuiCalculator.CalcHeight(mainMenuGUISkin.GetStyle("SkipButton").normal.background, mSkipButtonRect.width);
+		mSkipButtonRect.x = GuiCalculator.AlignXCenter(mSkipButtonRect.width);
+		mSkipButtonRect.y = Screen.height*0.795f;
 		
 		mLoadingLabelStyle.fontSize = (int)(Screen.width*0.06f);
 		
@@ -152,11 +152,10 @@ public class ContentUpdate2 : MonoBehaviour {
 		} else if(mContentUpdateStatus == ContentUpdateState.SAVING_COPIED_CONTENT) {
 			GUI.Label(mContentUpdateRect, "Initializing", mLoadingLabelStyle);
 		} else if(mContentUpdateStatus == ContentUpdateState.DOWNLOADING_CONTENT) {
-			string stringTemp = ((int)(mDLCManager.DownloadProgress*100)).ToString();
-			GUI.Label(mContentUpdateRect, "Synchronizing "+stringTemp+"%", mLoadingLabelStyle);
+			GUI.Label(mContentUpdateRect, "Synchronizing "+((int)(mDLCManager.DownloadProgress*100)).ToString()+"%", mLoadingLabelStyle);
 
 			if(mTimer > mTimeLimit) {
-				if(GUI.Button(mVersionLabelRect, string.Empty, mainMenuGUISkin.GetStyle("SkipButton"))) {
+				if(GUI.Button(mSkipButtonRect, string.Empty, mainMenuGUISkin.GetStyle("SkipButton"))) {
 					CompleteChecking();
 				}
 			}
@@ -165,12 +164,12 @@ public class ContentUpdate2 : MonoBehaviour {
 		} else if(mContentUpdateStatus == ContentUpdateState.DOWNLOAD_ERROR) {
 			GUI.Label(mContentUpdateRect, "Connection Error", mLoadingLabelStyle);
 
-			if(GUI.Button(mVersionLabelRect, string.Empty, mainMenuGUISkin.GetStyle("SkipButton"))) {
+			if(GUI.Button(mSkipButtonRect, string.Empty, mainMenuGUISkin.GetStyle("SkipButton"))) {
 					CompleteChecking();
 			}
 
-			Rect tempRect = new Rect(mVersionLabelRect.x, mVersionLabelRect.y-mVersionLabelRect.height, mVersionLabelRect.width, mVersionLabelRect.height);
-			if(GUI.Button(tempRect, string.Empty, mainMenuGUISkin.GetStyle("RetryButton"))) {
+			Rect retryButtonRect = new Rect(mSkipButtonRect.x, mSkipButtonRect.y-mSkipButtonRect.height, mSkipButtonRect.width, mSkipButtonRect.height);
+			if(GUI.Button(retryButtonRect, string.Empty, mainMenuGUISkin.GetStyle("RetryButton"))) {
 					mContentUpdateStatus = ContentUpdateState.DOWNLOADING_CONTENT;
 					StartDownload(false);
 			}
@@ -202,14 +201,14 @@ public class ContentUpdate2 : MonoBehaviour {
 	}
 
 	IEnumerator LoadInAppContentVersionAndProcessDownload() {
-		WWW temp_www = new WWW(FileManager.AppendPathString(FileManager.StreamingAssetsFolderPath, FileManager.ContentVersionFileName));
-		yield return temp_www;
-		if(temp_www.error != null) {
+		WWW www = new WWW(FileManager.AppendPathString(FileManager.StreamingAssetsFolderPath, FileManager.ContentVersionFileName));
+		yield return www;
+		if(www.error != null) {
 			CheckConnectionAndProcessDownload();
 		} else {
-			string mInAppContentVersionStr = temp_www.text;
+			string inAppContentVersionStr = www.text;
 			
-			if(!VersionChecker.IsUpToDated(mCurrentVersionStr, mInAppContentVersionStr)) {
+			if(!VersionChecker.IsUpToDated(mCurrentVersionStr, inAppContentVersionStr)) {
 				Debug.Log("InAppContentVersion is newer");
 				mContentUpdateStatus = ContentUpdateState.COPYING_CONTENT;
 				StartDownload(true);
