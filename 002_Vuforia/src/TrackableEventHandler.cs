@@ -117,13 +117,13 @@ public class TrackableEventHandler : MonoBehaviour, ITrackableEventHandler
 
         if (AR3DObject != null)
         {
-            ModelTarget ani = (ModelTarget)(AR3DObject.GetComponentInChildren(typeof(ModelTarget)));
+            ModelTarget modelTarget = (ModelTarget)(AR3DObject.GetComponentInChildren(typeof(ModelTarget)));
             AR3DObject.transform.SetParent(this.gameObject.transform);
-            if (ani != null)
+            if (modelTarget != null)
             {
-                ani.gameObject.transform.localPosition = localPosition;
-                ani.gameObject.transform.localScale = localScale;
-                ani.gameObject.transform.localRotation = localRotation;
+                modelTarget.gameObject.transform.localPosition = localPosition;
+                modelTarget.gameObject.transform.localScale = localScale;
+                modelTarget.gameObject.transform.localRotation = localRotation;
             }
         }
         else if( !string.IsNullOrEmpty(URL))
