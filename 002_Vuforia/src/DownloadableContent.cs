@@ -44,7 +44,7 @@ public class DownloadableContent
 		yield return Downloader;
 		if(Downloader.error != null)
 		{
-			Debug.Log("Download Error: " + Downloader.error.ToString() + FullDownloadPath);
+			Debug.Log("Download Error: " + Downloader.error + FullDownloadPath);
 			DownloadStatus = DLC_DownloadStatus.DOWNLOAD_ERROR;			
 		}
 		else
@@ -52,7 +52,6 @@ public class DownloadableContent
 			Debug.Log("Download Succeed: " + FileName);
 
 			string temp_filePath = FullFilePath + ".temp";
-			string backup_filePath = FullFilePath + ".bac";
 			
 			if(!Directory.Exists(FilePath))
 			{
